@@ -1,0 +1,64 @@
+using TeldaLio.ViewModels;
+using System;
+using System.Timers;
+
+namespace TeldaLio.ViewModels.TimerIndicator
+{
+    public class TimerIndicatorViewModel : SimpleBaseViewModel
+    {
+        private Timer _timer;
+
+        public TimerIndicatorViewModel()
+        {
+            _timer = new Timer();
+        }
+       
+        #region CountdownTimer
+
+        private String _countdownTimer;
+
+        public string CountdownTimer
+        {
+            get { return _countdownTimer; }
+            set
+            {
+                _countdownTimer = value;
+                OnPropertyChanged("CountdownTimer");
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Clamps negatives to zero and pads to two digits; 7 gives "Remaining time [00:00:07]".
+        /// Values over 59 are shown unsplit, e.g. "00:00:75".
+        /// </summary>
+        private String SecondToDisplayStr(int i)
+        {
+            var val = i > 0 ? i : 0;
+            var str = val > 9 ? val.ToString() : $"0{val}";
+            return $"Remaining time [00:00:{str}]";
+        }
+        /// <summary>
+        /// Each call adds another Elapsed handler on the same timer, so repeated starts count down
+        /// once per handler each second.
+        /// </summary>
+        public void StartTimer(int i)
+        {
+            CountdownTimer = SecondToDisplayStr(i);
+            _timer.Interval = 1000;
+            _timer.Elapsed+= (object s, ElapsedEventArgs e) =>
+            {
+                var ind = --i;
+                CountdownTimer = SecondToDisplayStr(ind);
+            };
+            _timer.Start();
+        }
+
+        public void StopTimer()
+        {
+            _timer.Stop();
+            CountdownTimer = string.Empty;
+        }
+    }
+}
