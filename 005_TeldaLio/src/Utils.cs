@@ -1,5 +1,5 @@
 using Microsoft.Win32;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,7 +13,7 @@ using NavigationFactory = TeldaLio.Navigation.NavigationFactory;
 
 namespace TeldaLio
 {
-    public class Utils
+    public static class Utils
     {
         #region Public Methods
         /// <summary>
@@ -228,7 +228,7 @@ namespace TeldaLio
         /// This must stay the inverse of ConvertDeviceMenuIdToPageType for the five mapped pages.
         /// Any other value maps to Unknown.
         /// </summary>
-        public static LeftDeviceMenuItemTypeAndUiState ConvertPageTypeToDeviceMenuId(NavigationFactory.PageType pageType)
+        public static LeftDeviceMenuItemTypeAndUiState ConvertPageTypeToDeviceMenuId(this NavigationFactory.PageType pageType)
         {
             switch (pageType)
             {
@@ -247,7 +247,7 @@ namespace TeldaLio
             }
         }
 
-        public static NavigationFactory.PageType ConvertDeviceMenuIdToPageType(LeftDeviceMenuItemTypeAndUiState menuType)
+        public static NavigationFactory.PageType ConvertDeviceMenuIdToPageType(this LeftDeviceMenuItemTypeAndUiState menuType)
         {
             switch (menuType)
             {

@@ -1,9 +1,7 @@
 using NLog;
 using PriteTec.Agent.Logic.Service;
 using PriteTec.Common;
-using PriteTec.Common.Constants;
 using PriteTec.Common.Db.Records;
-using PriteTec.Common.Db.Services;
 
 
 namespace PriteTec.Agent.Logic.Config

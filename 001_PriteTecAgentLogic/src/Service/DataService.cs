@@ -67,8 +67,8 @@ namespace PriteTec.Agent.Logic.Service
             {
                 // Runs even when the insert throws, so the result is always logged, as false on
                 // failure.
-                RalneRo.Debug(logger, "DB INSERT RESULT : " + result);
-                RalneRo.Debug(logger, record.ToStringExt());
+                NcLogger.Debug(logger, "DB INSERT RESULT : " + result);
+                NcLogger.Debug(logger, record.ToStringExt());
             }
             return result;
         }
@@ -90,11 +90,11 @@ namespace PriteTec.Agent.Logic.Service
         /// <param name="count"></param>
         public List<MonitorRecord> GetRecords(int count)
         {
-            RalneRo.Debug(logger, "Handle() Started");
+            NcLogger.Debug(logger, "Handle() Started");
             var ret = new List<MonitorRecord>();
             if (isHandle)
             {
-                RalneRo.Warn(logger, "Get Records still running");
+                NcLogger.Warn(logger, "Get Records still running");
                 return ret;
             }
             isHandle = true;
@@ -109,7 +109,7 @@ namespace PriteTec.Agent.Logic.Service
                 var list = dbImpl.GetRecords(count);
                 if (null != list)
                 {
-                    RalneRo.Debug(logger, "full data's count : " + list.Count);
+                    NcLogger.Debug(logger, "full data's count : " + list.Count);
                 }
                 // If the database layer returns null here, this dereference throws.
                 if (list.Count == 0)
@@ -119,7 +119,7 @@ namespace PriteTec.Agent.Logic.Service
                 var deleteList = new List<MonitorRecord>();
                 for (int i = 0; i < list.Count; i++)
                 {
-                    RalneRo.Debug(logger,
+                    NcLogger.Debug(logger,
                             "handle index : " + i + " timestamp : "
                                     + list[i].TimeStamp + " baseTimeStamp : "
                                     + basetime);
@@ -140,7 +140,7 @@ namespace PriteTec.Agent.Logic.Service
                         dbImpl.Delete(deleteList[i].Id);
                     }
                 }
-                RalneRo.Debug(logger, "handle data's count : " + ret.Count);
+                NcLogger.Debug(logger, "handle data's count : " + ret.Count);
                 return ret;
             }
             finally

@@ -107,7 +107,7 @@ namespace PriteTec.Agent.Logic.Service
             }
             catch (Exception e)
             {
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
             }
             item.UsageState = usageState;
             item.UsageSummary = usageSummary;

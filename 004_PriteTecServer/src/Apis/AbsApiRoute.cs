@@ -38,7 +38,7 @@ namespace PriteTec.Server.Apis
             }
             catch (Exception exception)
             {
-                Common.RalneRo.Error(logger, exception.StackTrace);
+                Common.NcLogger.Error(logger, exception.StackTrace);
             }
 
             return string.Empty;

@@ -5,7 +5,6 @@ using Grapevine.Shared;
 using PriteTec.Common;
 using PriteTec.Common.ApiModel;
 using PriteTec.Common.Db.Records;
-using PriteTec.Common.Security;
 using PriteTec.Common.Utils;
 using PriteTec.Server.Configs;
 using PriteTec.Server.Services;
@@ -34,7 +33,7 @@ namespace PriteTec.Server.Apis
 
                 if (string.IsNullOrEmpty(sid))
                 {
-                    RalneRo.Error(logger, context.Request.Url.ToString());
+                    NcLogger.Error(logger, context.Request.Url.ToString());
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_NO_SERVER_ID));
                     return context;
                 }
@@ -62,7 +61,7 @@ namespace PriteTec.Server.Apis
 
                 if(!IsValidAgentConfig(record))
                 {
-                    RalneRo.Error(logger, record.ToStringExt());
+                    NcLogger.Error(logger, record.ToStringExt());
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_INVALID_THRESHOLD));
                     return context;
                 }
@@ -82,13 +81,13 @@ namespace PriteTec.Server.Apis
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
             }
             finally
             {
                 if(responseJson != null)
                 {
-                    RalneRo.Debug(logger, responseJson); 
+                    NcLogger.Debug(logger, responseJson); 
                 }
             }
             return context;
@@ -101,7 +100,7 @@ namespace PriteTec.Server.Apis
         public IHttpContext Post(IHttpContext context)
         {
             IHttpResponse httpResponse = null;
-            Common.RalneRo.Debug(logger, "-------------------- HM THRESHOLD CHANGE STARTED ----------------------------");
+            Common.NcLogger.Debug(logger, "-------------------- HM THRESHOLD CHANGE STARTED ----------------------------");
             try
             {
                 httpResponse = base.GetJsonResponse(context);
@@ -120,11 +119,11 @@ namespace PriteTec.Server.Apis
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_NO_PAYLOAD));
                     return context;
                 }
-                Common.RalneRo.Debug(logger, "------------------------------------------------");
-                Common.RalneRo.Debug(logger, "sid : " + sid);
-                Common.RalneRo.Debug(logger, "sid : " + sid);
-                Common.RalneRo.Debug(logger, "payload : " + payloadString);
-                Common.RalneRo.Debug(logger, "-------------------------------------------------");
+                Common.NcLogger.Debug(logger, "------------------------------------------------");
+                Common.NcLogger.Debug(logger, "sid : " + sid);
+                Common.NcLogger.Debug(logger, "sid : " + sid);
+                Common.NcLogger.Debug(logger, "payload : " + payloadString);
+                Common.NcLogger.Debug(logger, "-------------------------------------------------");
                 AgentConfigRecord record = JsonUtil.Deserialize<AgentConfigRecord>(payloadString);
                 record.VSpaceServerId = sid;
                 record.ReportInterval = ReportConfigManager.GetInstance().GetAgentReportInterval();
@@ -145,18 +144,18 @@ namespace PriteTec.Server.Apis
                 { 
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                Common.RalneRo.Debug(logger, "ADD RESULT : " + addResult);
+                Common.NcLogger.Debug(logger, "ADD RESULT : " + addResult);
             }
             catch (Exception e)
             {
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
                 if (httpResponse != null)
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
                  
             }
-            Common.RalneRo.Debug(logger, "-------------------- HM THRESHOLD CHANGE ENDED ----------------------------");
+            Common.NcLogger.Debug(logger, "-------------------- HM THRESHOLD CHANGE ENDED ----------------------------");
             return context;
         }
 
@@ -198,7 +197,7 @@ namespace PriteTec.Server.Apis
             }
             catch (Exception e)
             {
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
                 if (httpResponse != null)
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));

@@ -5,7 +5,6 @@ using Grapevine.Shared;
 using PriteTec.Common;
 using PriteTec.Common.ApiModel;
 using PriteTec.Common.Db.Records;
-using PriteTec.Common.Security;
 using PriteTec.Common.Utils;
 using PriteTec.Server.Configs;
 using PriteTec.Server.Services;
@@ -33,13 +32,13 @@ namespace PriteTec.Server.Apis
                 string payloadString = context.Request.Payload;
                 string eventType = GetEventTypeValue(payloadString);
 
-                Common.RalneRo.Debug(logger, vid);
-                Common.RalneRo.Debug(logger, payloadString);
-                Common.RalneRo.Debug(logger, eventType);
+                Common.NcLogger.Debug(logger, vid);
+                Common.NcLogger.Debug(logger, payloadString);
+                Common.NcLogger.Debug(logger, eventType);
 
                 if (string.IsNullOrEmpty(vid) || string.IsNullOrEmpty(eventType))
                 {
-                    Common.RalneRo.Error(logger, "Vid or EventType is null : " + context.Request.Url.ToString());
+                    Common.NcLogger.Error(logger, "Vid or EventType is null : " + context.Request.Url.ToString());
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_NO_SERVER_ID));
                     return context;
                 }
@@ -72,7 +71,7 @@ namespace PriteTec.Server.Apis
                         httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                     }
 
-                    RalneRo.Debug(logger, "Add result :" + addResult);
+                    NcLogger.Debug(logger, "Add result :" + addResult);
                     return context;
                 }
                 httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_INVAILD_REQUEST));
@@ -87,15 +86,15 @@ namespace PriteTec.Server.Apis
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                RalneRo.Debug(logger, e.StackTrace);
+                NcLogger.Debug(logger, e.StackTrace);
             }
             return context;
         }
         private void SendAlertEvent(string payload)
         {
-            Common.RalneRo.Debug(logger, "-------------------- ALERT ----------------------- ");
-            Common.RalneRo.Debug(logger, "Send Alert Event : " + payload);
-            Common.RalneRo.Debug(logger, "-------------------- ALERT ----------------------- "); 
+            Common.NcLogger.Debug(logger, "-------------------- ALERT ----------------------- ");
+            Common.NcLogger.Debug(logger, "Send Alert Event : " + payload);
+            Common.NcLogger.Debug(logger, "-------------------- ALERT ----------------------- "); 
             PortalProxyService.NewInstance().SendAlert(payload);
         }
 

@@ -42,7 +42,7 @@ namespace PriteTec.Server.Apis
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
             }
             return context;
 
@@ -69,10 +69,10 @@ namespace PriteTec.Server.Apis
                     return context;
                 }
                  
-                Common.RalneRo.Debug(logger, "------------------------------------------------");
-                Common.RalneRo.Debug(logger, "SID : " + sid);
-                Common.RalneRo.Debug(logger, "PAYLOAD : " + payloadString);
-                Common.RalneRo.Debug(logger, "-------------------------------------------------");
+                Common.NcLogger.Debug(logger, "------------------------------------------------");
+                Common.NcLogger.Debug(logger, "SID : " + sid);
+                Common.NcLogger.Debug(logger, "PAYLOAD : " + payloadString);
+                Common.NcLogger.Debug(logger, "-------------------------------------------------");
                 AgentLicenseRecord record = JsonUtil.Deserialize<AgentLicenseRecord>(payloadString);
                 record.VSpaceServerId = sid;
                 bool addResult = DataServiceFactory.CreateAgentLicenseService().Add(record);
@@ -86,8 +86,8 @@ namespace PriteTec.Server.Apis
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
 
-                Common.RalneRo.Debug(logger, "RECORD : " + record.ToStringExt());
-                Common.RalneRo.Debug(logger, "ADD RESULT : " + addResult);
+                Common.NcLogger.Debug(logger, "RECORD : " + record.ToStringExt());
+                Common.NcLogger.Debug(logger, "ADD RESULT : " + addResult);
             }
             catch (Exception e)
             {
@@ -95,7 +95,7 @@ namespace PriteTec.Server.Apis
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
             }
             return context;
 
@@ -134,7 +134,7 @@ namespace PriteTec.Server.Apis
                 {
                     httpResponse.SendResponse(ApiResponseModel.GetJsonResponse(ApiResponseCode.ERROR_PROCESS));
                 }
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
             }
             return context;
         }

@@ -1,5 +1,5 @@
 using TeldaLio.Utilites;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 using TeldaLio.ViewModels.Devices;
 using TeldaLio.ViewModels.Devices.Profile.Rx300;

@@ -77,7 +77,8 @@ namespace TeldaLio.Utilites
             DevicesGroup,
             Deleted,
             AllDevices,
-            Lan
+            Lan,
+            HwProfile
         }
         public enum PerformanceProfileSettingType
         {

@@ -40,7 +40,7 @@ namespace PriteTec.Agent.Logic.Service.Impl
                 }
                 catch (Exception e)
                 {
-                    RalneRo.Error(logger, message + " : " + e.StackTrace);
+                    NcLogger.Error(logger, message + " : " + e.StackTrace);
                     continue;
                 }
 
@@ -101,7 +101,7 @@ namespace PriteTec.Agent.Logic.Service.Impl
             }
             catch (Exception e)
             {
-                RalneRo.Error(logger, e.StackTrace);
+                NcLogger.Error(logger, e.StackTrace);
                 // Reading MainModule can be denied; the exception is rethrown, which ends the
                 // caller's loop.
                 throw e;
@@ -156,7 +156,7 @@ namespace PriteTec.Agent.Logic.Service.Impl
             }
             catch (Exception e)
             {
-                RalneRo.Error(logger, "Get App Info error : " + e.StackTrace);
+                NcLogger.Error(logger, "Get App Info error : " + e.StackTrace);
             }
             // Reached only when the block above throws; callers get PriteTecException, not null.
             throw new PriteTecException("Can not get app info");

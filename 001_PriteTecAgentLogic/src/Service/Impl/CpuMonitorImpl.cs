@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using PriteTec.Agent.Logic.Model;
 using PriteTec.Common;
-using PriteTec.Common.Db.Services;
 using NLog;
 
 namespace PriteTec.Agent.Logic.Service.Impl

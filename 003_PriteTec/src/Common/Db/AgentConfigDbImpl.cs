@@ -59,7 +59,7 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-                LiteCollection<AgentConfigRecord> col = GetCollection(db);
+                ILiteCollection<AgentConfigRecord> col = GetCollection(db);
                 IEnumerable<AgentConfigRecord> result = col.FindAll();
                 if (result == null || result.Count() == 0)
                 {
@@ -130,7 +130,7 @@ namespace PriteTec.Common.Db
             using (var db = new LiteDatabase(dbName))
             {
                 // Deletes every record with this id and returns true if any were removed.
-                int deleteCount = GetCollection(db).Delete(x => x.VSpaceServerId == vSpaceServerId);
+                int deleteCount = GetCollection(db).DeleteMany(x => x.VSpaceServerId == vSpaceServerId);
                 if (deleteCount > 0)
                 {
                     return true;
@@ -139,7 +139,7 @@ namespace PriteTec.Common.Db
             return false;
         }
 
-        private LiteCollection<AgentConfigRecord> GetCollection(LiteDatabase db)
+        private ILiteCollection<AgentConfigRecord> GetCollection(LiteDatabase db)
         {
             return db.GetCollection<AgentConfigRecord>(dbTableName);
         }
@@ -148,7 +148,7 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-                LiteCollection<AgentConfigRecord> col = GetCollection(db);
+                ILiteCollection<AgentConfigRecord> col = GetCollection(db);
                 int result = (int)col.Insert(record);
                 // The index on VSpaceServerId backs the lookups by id. It is ensured after every
                 // insert.

@@ -86,7 +86,7 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-                if (GetCollection(db).Delete(x => x.Id == id) > 0)
+                if (GetCollection(db).DeleteMany(x => x.Id == id) > 0)
                 {
                     return true;
                 }
@@ -104,13 +104,13 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-               return GetCollection(db).Delete(x => x.TimeStamp < timeStamp);
+               return GetCollection(db).DeleteMany(x => x.TimeStamp < timeStamp);
             }
         }
 
-        private LiteCollection<AlertRecord> GetCollection(LiteDatabase db)
+        private ILiteCollection<AlertRecord> GetCollection(LiteDatabase db)
         {
-            LiteCollection<AlertRecord> col = db.GetCollection<AlertRecord>(dbTableName);
+            ILiteCollection<AlertRecord> col = db.GetCollection<AlertRecord>(dbTableName);
             return col;
         }
 

@@ -81,7 +81,7 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-                if (db.GetCollection<MonitorRecord>(dbTableName).Delete(x => x.Id == id) > 0)
+                if (db.GetCollection<MonitorRecord>(dbTableName).DeleteMany(x => x.Id == id) > 0)
                 {
                     return true;
                 }
@@ -99,7 +99,7 @@ namespace PriteTec.Common.Db
         {
             using (var db = new LiteDatabase(dbName))
             {
-                return db.GetCollection<MonitorRecord>(dbTableName).Delete(x => x.TimeStamp < timeStamp);
+                return db.GetCollection<MonitorRecord>(dbTableName).DeleteMany(x => x.TimeStamp < timeStamp);
                 
             }
         }

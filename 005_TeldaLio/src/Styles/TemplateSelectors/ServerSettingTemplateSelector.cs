@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using TeldaLio.ViewModels.Servers.Settings;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.Styles.TemplateSelectors
 {

@@ -1,4 +1,3 @@
-using TeldaLio.Utilites.Comparators;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -4,7 +4,7 @@ using TeldaLio.ViewModels.Servers;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using vSpaceConsoleCore;
-using static TeldaLio.Enums;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.Utilites.CustomCollections
 {

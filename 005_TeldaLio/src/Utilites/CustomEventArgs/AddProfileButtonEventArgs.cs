@@ -1,5 +1,6 @@
 using TeldaLio.Models;
 using System;
+using System.Windows;
 
 namespace TeldaLio.Utilites.CustomEventArgs
 {
@@ -15,4 +16,9 @@ namespace TeldaLio.Utilites.CustomEventArgs
 
         public ProfileWrapper Profile { get; private set; }
     }
+
+    /// <summary>
+    /// Handler signature for the add-profile button event.
+    /// </summary>
+    public delegate void AddProfileButtonEventHandler(object sender, AddProfileButtonEventArgs e);
 }

@@ -1,5 +1,5 @@
 using System;
-using static TeldaLio.Enums;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.Utilites.CustomEventArgs
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.Utilites.Interfaces
 {

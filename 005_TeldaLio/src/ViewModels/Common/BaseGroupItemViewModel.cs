@@ -1,4 +1,4 @@
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 using System;
 using System.Collections.ObjectModel;

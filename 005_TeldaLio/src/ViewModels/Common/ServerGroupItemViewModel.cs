@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using TeldaLio.Models;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 
 namespace TeldaLio.ViewModels.Common

@@ -1,5 +1,5 @@
 using TeldaLio.Models;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 
 namespace TeldaLio.ViewModels.Common

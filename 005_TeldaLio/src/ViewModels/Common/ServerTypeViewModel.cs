@@ -1,5 +1,5 @@
 using System.Windows;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 
 namespace TeldaLio.ViewModels.Common

@@ -4,7 +4,7 @@ using System.Windows;
 using TeldaLio.Navigation;
 using TeldaLio.Navigation.BreadCrumbs.ViewModels;
 using TeldaLio.Utilites;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 using TeldaLio.ViewModels.Common;
 using TeldaLio.Utilites.CustomEventArgs; 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TeldaLio.Context;
 using TeldaLio.Models;
 using TeldaLio.Navigation;
 using TeldaLio.Navigation.BreadCrumbs.ViewModels;

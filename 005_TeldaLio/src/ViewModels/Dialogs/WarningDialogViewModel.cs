@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using Fentarix.Common.Infrastructure.MVVM;
 
 namespace TeldaLio.ViewModels.Dialogs
 {

@@ -7,12 +7,10 @@ using System.Windows.Threading;
 using TeldaLio.Navigation;
 using TeldaLio.Navigation.BreadCrumbs.ViewModels;
 using TeldaLio.Utilites.Interfaces;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.ViewModels.Servers.Extentions;
 using TeldaLio.ViewModels.Dialogs;
 using System.Windows;
-using TeldaLio.ViewModels.Servers.Users;
-using TeldaLio.ViewModels.Local;
 
 namespace TeldaLio.ViewModels.Servers
 {
@@ -43,7 +41,7 @@ namespace TeldaLio.ViewModels.Servers
             get
             {
                 int params_to_update = 0;
-                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, out params_to_update);
+                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, ref params_to_update);
                 return params_to_update == 0 ? false : true;
             }
             set

@@ -7,12 +7,11 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using TeldaLio.Navigation;
 using TeldaLio.Navigation.BreadCrumbs.ViewModels;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 using System.Windows.Input;
 using TeldaLio.Views.Dialogs;
 using TeldaLio.ViewModels.Dialogs;
-using TeldaLio.ViewModels.Local;
 
 namespace TeldaLio.ViewModels.Servers
 {

@@ -7,9 +7,8 @@ using TeldaLio.Navigation;
 using TeldaLio.Navigation.BreadCrumbs.ViewModels;
 using TeldaLio.Utilites.Interfaces;
 using TeldaLio.ViewModels.Dialogs;
-using TeldaLio.ViewModels.Servers.Sessions;
 using TeldaLio.ViewModels.Common;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites;
 
 namespace TeldaLio.ViewModels.Servers

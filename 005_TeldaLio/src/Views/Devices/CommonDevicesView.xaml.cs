@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using TeldaLio.Libraries;
 using TeldaLio.Properties;
 
 namespace TeldaLio.Views.Devices

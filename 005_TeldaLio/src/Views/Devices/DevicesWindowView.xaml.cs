@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using TeldaLio.Libraries;
 using TeldaLio.ViewModels.Devices;
 
 namespace TeldaLio.Views.Devices

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using TeldaLio.ViewModels.Dialogs;
-using vSpaceConsole;
 
 namespace TeldaLio.Views.Dialogs
 {

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Net;
 using System.Linq;
 using System.Windows;
-using vSpaceConsole;
 using TeldaLio.Models;
 using vSpaceConsoleCore;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TeldaLio.Utilites.CustomCollections;
 using TeldaLio.ViewModels.Dialogs;
-using TeldaLio.Views.ErrorMessageWindow;
 
 namespace TeldaLio.Views.Dialogs
 {

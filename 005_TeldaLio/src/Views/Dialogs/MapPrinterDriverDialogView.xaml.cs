@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using TeldaLio.Utilites.CustomCollections;
 using TeldaLio.ViewModels.Dialogs;
-using TeldaLio.Views.ErrorMessageWindow;
 using TeldaLio.Models;
 
 namespace TeldaLio.Views.Dialogs

@@ -1,3 +1,7 @@
+using System.Windows;
+using TeldaLio.ViewModels.Servers;
+using System.Windows.Threading;
+
 namespace TeldaLio.Views.Servers
 {
     using System.Windows.Controls;

@@ -2,10 +2,8 @@ using System.Xml.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 
-using GarroVia.vSpaceConsoleCore.Servers;
 
 using TeldaLio.ViewModels;
-using TeldaLio.FrontendHelpers;
 using TeldaLio.ViewModels.Servers;
 
 namespace TeldaLio.Views.Servers

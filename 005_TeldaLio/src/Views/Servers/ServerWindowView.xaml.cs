@@ -1,5 +1,7 @@
+using System.Windows;
 using System.Windows.Controls;
 using TeldaLio.ViewModels.Servers;
+using System.Windows.Threading;
 
 namespace TeldaLio.Views.Servers
 {
@@ -17,6 +19,10 @@ namespace TeldaLio.Views.Servers
             }
         }
 
+        /// <summary>
+        /// Found by name through ServerWindowViewModel.ViewType, so renaming or moving this type
+        /// breaks that lookup.
+        /// </summary>
         public ServerWindowView()
         {
             InitializeComponent();

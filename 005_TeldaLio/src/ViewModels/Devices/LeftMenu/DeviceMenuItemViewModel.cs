@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using System.Windows;
 
 namespace TeldaLio.ViewModels.Devices.LeftMenu

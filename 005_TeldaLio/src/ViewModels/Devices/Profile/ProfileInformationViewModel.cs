@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows;
 using TeldaLio.Models;
-using TeldaLio.Utilites.Helpers;
 using TeldaLio.ViewModels.Common;
 using TeldaLio.Views.Dialogs;
 

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using TeldaLio.Models;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
 using TeldaLio.ViewModels.Common;
 using TeldaLio.ViewModels.Devices.Profile.Rx300;

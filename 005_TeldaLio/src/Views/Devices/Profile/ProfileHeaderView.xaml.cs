@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using TeldaLio.Libraries;
 using TeldaLio.ViewModels.Devices.Profile;
 
 namespace TeldaLio.Views.Devices.Profile

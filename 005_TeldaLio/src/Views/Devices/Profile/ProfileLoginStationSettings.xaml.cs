@@ -1,12 +1,10 @@
 using System.Windows;
 using Microsoft.Win32;
 using TeldaLio.ViewModels.Devices.Profile;
-using RalteLor;
 using System.IO;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TeldaLio.ViewModels;
-using vSpaceConsole.Delegates;
 
 namespace TeldaLio.Views.Devices.Profile
 {

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using RalteLor;
 using TeldaLio.ViewModels.Devices.Profile;
 using System.Windows.Input;
-using TeldaLio.Helpers;
 
 namespace TeldaLio.Views.Devices.Profile
 {

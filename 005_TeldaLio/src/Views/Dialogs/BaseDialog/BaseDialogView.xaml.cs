@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using TeldaLio.Libraries;
 
 namespace TeldaLio.Views.Dialogs.BaseDialog
 {
@@ -16,7 +15,7 @@ namespace TeldaLio.Views.Dialogs.BaseDialog
         {
             var applicationStyles = new ResourceDictionary
             {
-                Source = new Uri("pack://application:,,,/vSpaceConsole;component/Views/Dialogs/BaseDialog/BaseDialogStyle.xaml", UriKind.Absolute)
+                Source = new Uri("pack://application:,,,/TeldaLio;component/Views/Dialogs/BaseDialog/BaseDialogStyle.xaml", UriKind.Absolute)
             };
             Resources.MergedDictionaries.Add(applicationStyles);
             var dialogStyle = Resources["BaseDialogStyle"] as Style;          

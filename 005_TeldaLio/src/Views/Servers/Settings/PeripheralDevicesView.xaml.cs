@@ -5,10 +5,7 @@ namespace TeldaLio.Views.Servers.Settings
     using System.Windows.Controls;
     using System.Xml.Serialization;
 
-    using GarroVia.vSpaceConsoleCore.Servers;
-    using GarroVia.vSpaceConsoleCore.Servers.Settings;
 
-    using TeldaLio.FrontendHelpers;
     using TeldaLio.ViewModels.Servers.Settings;
 
     /// <summary>

@@ -1,14 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using GarroVia.vSpaceConsoleCore.Servers;
-using GarroVia.vSpaceConsoleCore.Sessions;
 using TeldaLio.ViewModels;
 using TeldaLio.Views.Dialogs;
 using TeldaLio.ViewModels.Servers;
 
 using Microsoft.Win32;
-using TeldaLio.FrontendHelpers;
 using TeldaLio.ViewModels.Servers.Settings;
 
 namespace TeldaLio.Views.Servers.Settings

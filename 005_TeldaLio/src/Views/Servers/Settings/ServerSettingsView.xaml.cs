@@ -5,7 +5,6 @@ namespace TeldaLio.Views.Servers.Settings
 
     using TeldaLio.ViewModels.Servers;
     using TeldaLio.ViewModels.Servers.Settings;
-    using GarroVia.vSpaceConsoleCore.Messages;
 
     /// <summary>
     /// Interaction logic for ServerSettingsView.xaml

@@ -3,8 +3,6 @@ namespace TeldaLio.Views.Servers.Settings
     using System.Windows.Controls;
     using System.Windows.Markup;
 
-    using GarroVia.vSpaceConsoleCore.Registry.Preferences;
-    using GarroVia.vSpaceConsoleCore.Registry.Preferences.Attributes.PreferenceProperties;
 
     /// <summary>
     /// Interaction logic for UserSessionsView.xaml

@@ -104,7 +104,7 @@ namespace PriteTec.Server.Services.Data.Impl
             using (var db = new LiteDatabase(dbName))
             {
                 // Removes every record with this id and returns true if at least one went.
-                int deleteCount = GetCollection(db).Delete(x => x.VSpaceServerId == vid);
+                int deleteCount = GetCollection(db).DeleteMany(x => x.VSpaceServerId == vid);
                 if (deleteCount > 0)
                 {
                     return true;
@@ -113,7 +113,7 @@ namespace PriteTec.Server.Services.Data.Impl
             return false;
         }
 
-        private LiteCollection<AgentLicenseRecord> GetCollection(LiteDatabase db)
+        private ILiteCollection<AgentLicenseRecord> GetCollection(LiteDatabase db)
         {
             return db.GetCollection<AgentLicenseRecord>(dbTableName);
         }
@@ -122,7 +122,7 @@ namespace PriteTec.Server.Services.Data.Impl
         {
             using (var db = new LiteDatabase(dbName))
             {
-                LiteCollection<AgentLicenseRecord> col = GetCollection(db);
+                ILiteCollection<AgentLicenseRecord> col = GetCollection(db);
                 int result = (int)GetCollection(db).Insert(record);
                 // The index on VSpaceServerId backs the lookups by id. It is ensured after every
                 // insert.

@@ -1,4 +1,4 @@
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 {

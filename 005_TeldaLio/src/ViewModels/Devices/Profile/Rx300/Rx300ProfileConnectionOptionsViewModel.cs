@@ -1,6 +1,5 @@
-using NC.Console.Common.Enums;
 using TeldaLio.Models;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using TeldaLio.Views.Dialogs;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

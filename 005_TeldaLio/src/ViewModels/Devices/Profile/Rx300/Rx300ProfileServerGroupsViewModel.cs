@@ -9,13 +9,10 @@ using System.Text.RegularExpressions;
 using TeldaLio.Models;
 using TeldaLio.ViewModels.Common;
 using TeldaLio.Views.Dialogs;
-using TeldaLio.Models.Rx300Models;
-using Vsun.DataBase;
-using TeldaLio.Utilites.Enums;
+using static TeldaLio.Utilites.Enums;
 using System.Net.NetworkInformation;
 using TeldaLio.Utilites.CustomEventArgs;
 using TeldaLio.Utilites.Interfaces;
-using TeldaLio.Services;
 using TeldaLio.Views.Dialogs.Rx300;
 
 namespace TeldaLio.ViewModels.Devices.Profile.Rx300

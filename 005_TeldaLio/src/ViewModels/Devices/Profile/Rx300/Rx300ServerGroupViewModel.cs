@@ -1,6 +1,5 @@
 using TeldaLio.ViewModels.Common;
 using TeldaLio.Models;
-using TeldaLio.Utilites.Commands;
 
 namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 {

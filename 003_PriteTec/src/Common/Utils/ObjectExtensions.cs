@@ -1,0 +1,26 @@
+using System;
+
+namespace PriteTec.Common.Utils
+{
+    public static class ObjectExtensions
+    {
+        /// <summary>
+        /// The object as JSON for log lines; its ToString() when it cannot be serialized.
+        /// </summary>
+        public static string ToStringExt(this object value)
+        {
+            if (value == null)
+            {
+                return "null";
+            }
+            try
+            {
+                return JsonUtil.Serialize(value);
+            }
+            catch (Exception)
+            {
+                return value.ToString();
+            }
+        }
+    }
+}
