@@ -11,7 +11,6 @@ using PriteTec.Server.Services;
 using PriteTec.Server.Services.Data;
 using Newtonsoft.Json;
 using System;
-using System.Net.Http;
 using System.Web;
 
 namespace PriteTec.Server.Apis

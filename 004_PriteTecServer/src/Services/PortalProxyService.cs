@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Grapevine.Client;
 using PriteTec.Common;
 using PriteTec.Server.Configs;
+using PriteTec.Server.Services.Data;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Net.Http;

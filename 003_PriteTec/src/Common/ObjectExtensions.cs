@@ -1,6 +1,7 @@
 using System;
+using PriteTec.Common.Utils;
 
-namespace PriteTec.Common.Utils
+namespace PriteTec.Common
 {
     public static class ObjectExtensions
     {
