@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace PriteTec.Common.Utils
+namespace PriteTec.Common
 {
     /// <summary>
     /// Priming, reading and closing of performance counters, one at a time or as a group.

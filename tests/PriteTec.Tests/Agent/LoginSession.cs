@@ -1,0 +1,96 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace PriteTec.Tests.Agent
+{
+    /// <summary>
+    /// Login sessions of the test's own: `sleep` on a new pseudo-terminal (through `script`) and
+    /// utmp entries for that terminal and two others, so `who` lists them. Needs root (utmp); the old utmp comes back
+    /// on Dispose.
+    /// </summary>
+    public sealed class LoginSession : IDisposable
+    {
+        private const string Utmp = "/run/utmp";
+        private readonly byte[] savedUtmp = File.Exists(Utmp) ? File.ReadAllBytes(Utmp) : null;
+        private readonly Process script;
+
+        public int SleepPid { get; }
+        public string Terminal { get; }
+
+        public LoginSession()
+        {
+            string duration = "300." + new Random().Next(100000, 999999);
+            script = Process.Start(new ProcessStartInfo("script", "-qfc \"sleep " + duration + "\" /dev/null")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
+            for (int i = 0; i < 50 && SleepPid == 0; i++)
+            {
+                Thread.Sleep(100);
+                SleepPid = Directory.GetDirectories("/proc").Select(Path.GetFileName)
+                    .Where(p => p.All(char.IsDigit)).Select(int.Parse)
+                    .FirstOrDefault(p => Read("/proc/" + p + "/cmdline") == "sleep\0" + duration + "\0");
+            }
+            var readlink = Process.Start(new ProcessStartInfo("readlink", "/proc/" + SleepPid + "/fd/0") { UseShellExecute = false, RedirectStandardOutput = true });
+            Terminal = readlink.StandardOutput.ReadToEnd().Trim().Substring("/dev/".Length);
+            readlink.WaitForExit();
+
+            // The test's terminal from a client address, a client known by name only (pts/250)
+            // and a console login (pts/251).
+            var logins = new[] { Tuple.Create(Terminal, "127.0.0.2"), Tuple.Create("pts/250", "thinclient"), Tuple.Create("pts/251", "") };
+            string entries = string.Concat(logins.Select(login => string.Format(
+                "[7] [{0}] [{1}] [root    ] [{2}] [{3}] [0.0.0.0] [{4:yyyy-MM-ddTHH:mm:ss},000000+00:00]\n",
+                SleepPid, login.Item1.Replace("pts", "ts"), login.Item1, login.Item2, DateTime.UtcNow)));
+            var dump = Process.Start(new ProcessStartInfo("sh", "-c \"utmpdump -r > " + Utmp + " 2>/dev/null\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true
+            });
+            dump.StandardInput.Write(entries);
+            dump.StandardInput.Close();
+            dump.WaitForExit();
+        }
+
+        public bool SleepRuns
+        {
+            get { return Read("/proc/" + SleepPid + "/stat").Contains(") S "); }
+        }
+
+        public void Dispose()
+        {
+            if (savedUtmp != null)
+            {
+                File.WriteAllBytes(Utmp, savedUtmp);
+            }
+            else
+            {
+                File.Delete(Utmp);
+            }
+            try
+            {
+                script.Kill();
+                Process.GetProcessById(SleepPid).Kill();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static string Read(string path)
+        {
+            try
+            {
+                return File.ReadAllText(path);
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+    }
+}
