@@ -17,6 +17,11 @@ namespace TeldaLio
             ((MainWindowViewModel)DataContext).Navigator.NavigateTo(NavigationFactory.PageType.StartPage);
         }
 
+        private void ProductInfoClick(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.Common.ProductInfoButtonViewModel)((FrameworkElement)sender).DataContext).ShowInfoDialog();
+        }
+
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // User settings are written on every close.

@@ -100,7 +100,16 @@ namespace vSpaceConsoleCore
         USE_WALLPAPER,
         SHOW_LAST_USER,
         ALLOW_PERMISSION,
-        SEND_MESSAGE_MODE
+        SEND_MESSAGE_MODE,
+        AUTO_LOGON_ENABLED,
+        AUTO_LOGON_PASSWORD,
+        UXP_TURBO_ENABLED,
+        UXP_TURBO_SUPPORTED,
+        MULTIVIEW_PASSCODE,
+        HMON_ENABLED,
+        HMON_CPU_THRESHOLD,
+        HMON_MEMORY_THRESHOLD,
+        PERFORMANCE_PROFILE
     }
 
     /// <summary>Values of ServerParameterId.SEND_MESSAGE_MODE.</summary>

@@ -1,4 +1,5 @@
 // Part of the in-memory stand-in for the console's core library: server, premium feature and session records.
+using System.Collections.Generic;
 
 namespace vSpaceConsoleCore
 {
@@ -46,6 +47,26 @@ namespace vSpaceConsoleCore
         public string name_;
     }
 
+    /// <summary>A performance profile of a server.</summary>
+    public class PerformanceProfileInformation
+    {
+        public uint id_;
+        public string name_;
+        public bool predefined_;
+    }
+
+    /// <summary>One setting of a performance profile; type_ picks the editor, options_ the combo box choices.</summary>
+    public class PerformanceProfileSetting
+    {
+        public uint id_;
+        public string name_;
+        public int type_;
+        public List<string> options_;
+        public int min_;
+        public int max_;
+        public int value_;
+    }
+
     public class SessionData
     {
         public uint session_id_;
@@ -53,5 +74,13 @@ namespace vSpaceConsoleCore
         public ulong serial_number_;
         public ulong token_;
         public string ip_address_;
+        public string session_name_;
+        public bool connected_;
+        public string device_name_;
+        public string device_model_;
+        public string user_name_;
+        public string start_time_;
+        public string device_usb_;
+        public string mac_address_;
     }
 }

@@ -281,7 +281,7 @@ namespace TeldaLio.CustomControls
 
             SelectionChanged += (s, e) =>
             {
-                SelectedItemsList = SelectedItems;
+                SelectedItemsList = new ArrayList(SelectedItems);
             };
 
             // Starting from Collapsed makes the first Loaded check refit the column if the

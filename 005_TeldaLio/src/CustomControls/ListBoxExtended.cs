@@ -8,7 +8,7 @@ namespace TeldaLio.CustomControls
     {
         public static readonly DependencyProperty RequiredHeightProperty =
             DependencyProperty.Register("RequiredHeight", typeof(double), typeof(ListBoxExtended),
-                new PropertyMetadata(null));
+                new PropertyMetadata(0.0));
 
         public double RequiredHeight
         {

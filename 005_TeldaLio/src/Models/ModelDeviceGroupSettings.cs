@@ -1,3 +1,6 @@
+using System;
+using System.Web.Script.Serialization;
+
 namespace TeldaLio.Models
 {
     /// <summary>
@@ -9,6 +12,28 @@ namespace TeldaLio.Models
         public ModelDeviceGroupSettingsSchedule rebootSchedule = new ModelDeviceGroupSettingsSchedule();
         public ModelDeviceGroupSettingsSchedule shutdownSchedule = new ModelDeviceGroupSettingsSchedule();
         public ModelDeviceGroupSettingsUpdateSchedule updateSchedule = new ModelDeviceGroupSettingsUpdateSchedule();
+
+        /// <summary>
+        /// The group's stored settings; missing or unreadable settings give empty ones.
+        /// </summary>
+        public static ModelDeviceGroupSettings Load(uint groupId)
+        {
+            string settingsString = "";
+            App.Core.DeviceGroupGetSettings(groupId, ref settingsString);
+            try
+            {
+                return new JavaScriptSerializer().Deserialize<ModelDeviceGroupSettings>(settingsString) ?? new ModelDeviceGroupSettings();
+            }
+            catch (Exception)
+            {
+                return new ModelDeviceGroupSettings();
+            }
+        }
+
+        public void Save(uint groupId)
+        {
+            App.Core.DeviceGroupSetSettings(groupId, new JavaScriptSerializer().Serialize(this));
+        }
     }
 
     /// <summary>

@@ -58,11 +58,11 @@ namespace TeldaLio.Navigation
                     return App.DevicesMainWindow = new DevicesWindowViewModel();
                 case PageType.AllDevices:
                     // From a session page: (device ip, session name) of the device to select.
-                    return new DevicesListViewModel(DevicesViewType.All,
+                    return new DevicesViewModel(DevicesViewType.All,
                         parameters.Length > 0 ? (string)parameters[0] : null,
                         parameters.Length > 1 ? (string)parameters[1] : null);
                 case PageType.LanDevices:
-                    return new DevicesListViewModel(DevicesViewType.Lan);
+                    return new DevicesViewModel(DevicesViewType.Lan);
                 case PageType.Subnets:
                     return new SubnetDevicesViewModel((SubnetWrapper)parameters[0]);
                 case PageType.Groups:
@@ -70,7 +70,9 @@ namespace TeldaLio.Navigation
                 case PageType.Profile:
                     return DeviceSettingsFactory.GreateSettingsTabs((ProfileWrapper)parameters[0], null);
                 case PageType.NewProfile:
-                    return DeviceSettingsFactory.GreateSettingsTabs((ProfileWrapper)parameters[0], parameters.Length > 1 ? (DeviceModel)parameters[1] : null);
+                    // A device's live settings: the device facts come from the wrapper's device.
+                    var deviceProfile = (ProfileWrapper)parameters[0];
+                    return DeviceSettingsFactory.GreateSettingsTabs(deviceProfile, parameters.Length > 1 ? (DeviceModel)parameters[1] : new DeviceModel(deviceProfile));
                 default:
                     return null;
             }

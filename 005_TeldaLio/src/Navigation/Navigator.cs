@@ -125,8 +125,7 @@ namespace TeldaLio.Navigation
         /// </summary>
         public BreadCrumbsMenuItemViewModel CreateLevelUpBreadCrumbMenu(string title, NavigationFactory.PageType pageType, object objectOrId, bool keepInHistory, params object[] parameters)
         {
-            Navigator parent = ParentNavigator;
-            return new BreadCrumbsMenuItemViewModel(title, () => parent?.NavigateTo(pageType, objectOrId, keepInHistory, parameters));
+            return new BreadCrumbsMenuItemViewModel(title, () => ParentNavigator?.NavigateTo(pageType, objectOrId, keepInHistory, parameters));
         }
 
         /// <summary>

@@ -59,6 +59,22 @@ namespace TeldaLio.Utilites
         }
 
         /// <summary>
+        /// Stores the widths the grid shows now; the sender is the DataGrid being resized.
+        /// </summary>
+        public static void RecalculateWidth(object sender, Dictionary<string, TableHeaderDescription> headers)
+        {
+            foreach (DataGridColumn column in ((DataGrid)sender).Columns)
+                if (column.Header is string key && headers.ContainsKey(key))
+                    headers[key].Width = column.ActualWidth;
+        }
+
+        public static void RecalculatePosition(DataGridColumnEventArgs e, Dictionary<string, TableHeaderDescription> headers)
+        {
+            if (e.Column.Header is string key && headers.ContainsKey(key))
+                headers[key].Position = e.Column.DisplayIndex;
+        }
+
+        /// <summary>
         /// Stays 0 until GetHeaders has run.
         /// </summary>
         public int ColumnsCount => column_headers_ == null ? 0 : column_headers_.Count;

@@ -11,21 +11,12 @@ namespace TeldaLio.ViewModels.Devices
     /// </summary>
     public class DeviceViewModel : SimpleBaseViewModel, ICustomHierarchySort
     {
-        public DeviceInformation Device { get; private set; }
+        public DeviceInformation Device { get; }
 
         public DeviceViewModel(DeviceInformation info)
         {
             Device = info;
             Children = new List<ICustomHierarchySort>();
-        }
-
-        /// <summary>
-        /// Replaces the wrapped information with a newer report for the same device.
-        /// </summary>
-        public void Update(DeviceInformation info)
-        {
-            Device = info;
-            OnPropertyChanged(string.Empty);
         }
 
         #region core values

@@ -35,11 +35,11 @@ namespace TeldaLio.ViewModels.Devices
                 // address higher. A range that only shrank is not rescanned.
                 uint currentFirstIpAddress = IpAddressHelper.UintToCompareState(_subnetWrapper.FirstIpAddress);
                 uint currentLastIpAddress = IpAddressHelper.UintToCompareState(_subnetWrapper.LastIpAddress);
-                _subnetWrapper.IsNeedRefresh = currentFirstIpAddress < previosFirstIpAddress || currentLastIpAddress > previosLastIpAddress;
+                _subnetWrapper.IsNeedRefresh = currentFirstIpAddress < IpAddressHelper.UintToCompareState(previosFirstIpAddress) || currentLastIpAddress > IpAddressHelper.UintToCompareState(previosLastIpAddress);
 
                 // A changed bound forces navigation back to the page so it reloads with the new
                 // range. A change of name alone only updates the title and breadcrumbs.
-                if (previosFirstIpAddress != currentFirstIpAddress || previosLastIpAddress != currentLastIpAddress)
+                if (previosFirstIpAddress != _subnetWrapper.FirstIpAddress || previosLastIpAddress != _subnetWrapper.LastIpAddress)
                 {
                     // Saving receives the previous name, and the returned Id replaces the current
                     // one, so the navigation below uses it.

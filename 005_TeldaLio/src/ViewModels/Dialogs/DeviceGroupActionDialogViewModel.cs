@@ -194,7 +194,7 @@ namespace TeldaLio.ViewModels.Dialogs
             {
                 // Unreadable or malformed settings fall back to a fresh settings object, so the
                 // cancel flow continues instead of throwing.
-                modelDeviceGroupSettings = javaScriptSerializer.Deserialize<ModelDeviceGroupSettings>(settingsString);
+                modelDeviceGroupSettings = javaScriptSerializer.Deserialize<ModelDeviceGroupSettings>(settingsString) ?? new ModelDeviceGroupSettings();
             }
             catch (Exception)
             {

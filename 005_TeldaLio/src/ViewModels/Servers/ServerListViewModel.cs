@@ -43,7 +43,7 @@ namespace TeldaLio.ViewModels.Servers
         {
             get
             {
-                return ColumnDefinition.GetServerColumnHeaders();
+                return _columns.GetHeaders();
             }
         }
 
@@ -62,6 +62,8 @@ namespace TeldaLio.ViewModels.Servers
         }
 
         private bool _disposed = false;
+
+        private static Columns _columns = new Columns(GridType.SERVERS_GRID);
 
         public ServerListViewModel()
         {
@@ -122,12 +124,12 @@ namespace TeldaLio.ViewModels.Servers
         {
             // Widths are recalculated only while the left button is held, that is, during a drag.
             if (EvArg.LeftButton == MouseButtonState.Pressed)
-                ColumnDefinition.RecalculateWidth(Sender, ColumnDefinition.GetServerColumnHeaders());
+                Columns.RecalculateWidth(Sender, _columns.GetHeaders());
         }
 
         public void OnReorderColumns(object Sender, DataGridColumnEventArgs EvArg)
         {
-            ColumnDefinition.RecalculatePosition(EvArg, ColumnDefinition.GetServerColumnHeaders());
+            Columns.RecalculatePosition(EvArg, _columns.GetHeaders());
         }
 
         protected override void Dispose(bool Disposing)

@@ -45,6 +45,7 @@ namespace TeldaLio.ViewModels.Servers
         private int _sessionsCount;
         private ObservableCollection<SessionViewModel> _sessionCollection = new ObservableCollection<SessionViewModel>();
         private bool _isGenericButtonsEnabled;
+        private static Columns _columns = new Columns(GridType.SESSIONS_GRID);
 
         // constructor
         public ServerSessionsListViewModel(vSpaceConsoleCore.ServerInformation server, int selectedSessionId)
@@ -265,7 +266,7 @@ namespace TeldaLio.ViewModels.Servers
         /// <summary>
         /// Method gets the column headers collection
         /// </summary>
-        public Dictionary<string, TableHeaderDescription> ColumnHeaders => ColumnDefinition.GetSessionsColumnHeaders();
+        public Dictionary<string, TableHeaderDescription> ColumnHeaders => _columns.GetHeaders();
 
         /// <summary>
         /// Method updates session buttons panel visibility
@@ -291,7 +292,7 @@ namespace TeldaLio.ViewModels.Servers
             // Widths are recalculated only while the left button is held, which is while a column
             // edge is being dragged.
             if (EvArg.LeftButton == MouseButtonState.Pressed)
-                ColumnDefinition.RecalculateWidth(Sender, ColumnDefinition.GetSessionsColumnHeaders());
+                Columns.RecalculateWidth(Sender, _columns.GetHeaders());
         }
 
         /// <summary>
@@ -299,7 +300,7 @@ namespace TeldaLio.ViewModels.Servers
         /// </summary>
         public void OnReorderColumns(object Sender, DataGridColumnEventArgs EvArg)
         {
-            ColumnDefinition.RecalculatePosition(EvArg, ColumnDefinition.GetSessionsColumnHeaders());
+            Columns.RecalculatePosition(EvArg, _columns.GetHeaders());
         }
 
         /// <summary>

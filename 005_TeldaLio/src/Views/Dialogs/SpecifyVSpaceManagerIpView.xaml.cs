@@ -24,7 +24,7 @@ namespace TeldaLio.Views.Dialogs
         /// GWL_STYLE is the Win32 index of the window style word that is read and written on load.
         /// </summary>
         private const int GWL_STYLE = -16;
-        private const int WS_SYSMENU = 0;
+        private const int WS_SYSMENU = 0x80000;
 
         /// <summary>
         /// The instance is public and is also the DataContext, so outside code and the bindings

@@ -572,7 +572,7 @@ namespace TeldaLio.ViewModels.Devices.LeftMenu
                 "Add",
                 "Cancel",
                 new System.Text.RegularExpressions.Regex("^[a-zA-Z0-9 _#-]+$"),
-                validationAction: (string Name) =>
+                okClickAction: (string Name) =>
                 {
                     if (string.IsNullOrWhiteSpace(Name))
                     {

@@ -52,6 +52,8 @@ namespace TeldaLio.ViewModels.Servers.Settings
             }
         }
 
+        public bool NotIsSetLikeDeviceName => !IsSetLikeDeviceName;
+
         public int CleanupTimeout
         {
             get { return cleanup_timeout_; }

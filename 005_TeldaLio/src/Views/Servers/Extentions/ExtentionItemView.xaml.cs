@@ -23,5 +23,10 @@ namespace TeldaLio.Views.Servers.Extentions
         {
             WarningDialogView.ShowWarningDialog("Please, contact your GarroVia reseller or login to your GarroVia Management Portal to purchase the GarroVia Annual Maintenance Program (AMP).", "vSpace Console");
         }
+
+        private void SettingsButtonClick(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.Servers.Extentions.ExtensionItemViewModel)this.DataContext).SettingsButtonClick();
+        }
     }
 }

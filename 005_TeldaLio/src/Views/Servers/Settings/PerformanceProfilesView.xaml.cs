@@ -8,11 +8,16 @@ namespace TeldaLio.Views.Servers.Settings
     public partial class PerformanceProfilesView : UserControl
     {
         /// <summary>
-        /// There are no handlers or state here; the constructor only loads the markup.
+        /// The constructor only loads the markup.
         /// </summary>
         public PerformanceProfilesView()
         {
             this.InitializeComponent();
         }        
+
+        private void AddCustomProfileClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ((ViewModels.Servers.Settings.PerformanceProfilesViewModel)this.DataContext).AddCustomProfile();
+        }
     }
 }
