@@ -14,6 +14,7 @@ namespace TeldaLio.Navigation
     public class Navigator
     {
         private static Navigator _mainNavigator;
+        private static BreadCrumbsMenuItemViewModel _informationItem;
 
         private HistorySupportViewModel _owner;
 
@@ -139,9 +140,16 @@ namespace TeldaLio.Navigation
         /// <summary>
         /// Appends a plain text item to the end of the trail.
         /// </summary>
+        /// <summary>
+        /// Shows text (such as the open tab) after the trail, in place of the previous such item.
+        /// </summary>
         public void AddInformationItem(string text)
         {
-            _mainNavigator?.BreadCrumbs.Add(new BreadCrumbsMenuItemViewModel(text));
+            if (_mainNavigator == null)
+                return;
+            _mainNavigator.BreadCrumbs.Remove(_informationItem);
+            _informationItem = new BreadCrumbsMenuItemViewModel(text);
+            _mainNavigator.BreadCrumbs.Add(_informationItem);
         }
 
         /// <summary>
