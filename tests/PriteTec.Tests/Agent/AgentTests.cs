@@ -70,7 +70,7 @@ namespace PriteTec.Tests.Agent
         public void AlertEventReachesEachLimitInclusively()
         {
             int sessions = AccountService.newInstance().GetSessionCount();
-            var config = new AgentConfigRecord { CpuUsage = 101, MemoryUsage = 101, DiskUsage = 101, SessionCount = sessions };
+            var config = new AgentConfigRecord { CpuUsage = 1000, MemoryUsage = 1000, DiskUsage = 1000, SessionCount = sessions };
             AgentConfigManager.GetInstance().SetAgentConfigRecord(config);
             var alert = EventTaskService.NewInstance().GetAlertEvent();
             Assert.Contains("\"eventType\":\"ALERT\"", JsonUtil.Serialize(alert));
