@@ -193,18 +193,23 @@ namespace TeldaLio.Models
             return Ret;
         }
 
+        /// <summary>
+        /// True when a stored profile already has this name (the match is case-sensitive).
+        /// </summary>
+        public static bool ProfileNameExists(string profileName)
+        {
+            List<Tuple<uint, uint, string>> DeviceProfiles = new List<Tuple<uint, uint, string>>();
+            App.Core.DeviceProfiles(DeviceProfiles);
+            return DeviceProfiles.Any(Profile => profileName == Profile.Item3);
+        }
+
         public ProfileWrapper SaveAsNewProfile(string ProfileName)
         {
             //Check name
-            List<Tuple<uint, uint, string>> DeviceProfiles = new List<Tuple<uint, uint, string>>();
-            App.Core.DeviceProfiles(DeviceProfiles);
-            foreach (var Profile in DeviceProfiles)
+            if (ProfileNameExists(ProfileName))
             {
-                if (ProfileName == Profile.Item3)
-                {
-                    WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
-                    return null;
-                }
+                WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
+                return null;
             }
 
             // Starts at the failure marker, so a failed add is caught by the same check after the

@@ -33,9 +33,7 @@ namespace TeldaLio.ViewModels.Dialogs
                 return false;
             }
 
-            var profiles = new List<Tuple<uint, uint, string>>();
-            App.Core.DeviceProfiles(profiles);
-            if (profiles.Any(x => x.Item3 == name))
+            if (ProfileWrapper.ProfileNameExists(name))
             {
                 WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
                 return false;

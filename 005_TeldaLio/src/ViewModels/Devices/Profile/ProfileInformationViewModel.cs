@@ -68,18 +68,10 @@ namespace TeldaLio.ViewModels.Devices.Profile
             string newProfileName = ProfileNameValidationViewModel.Text.TrimStart().TrimEnd();
             if (_oldProfileName == newProfileName)
                 return true;
-            var list = new List<Tuple<uint, uint, string>>();
-            
-            // Fills the list with (uint, uint, name) entries; only the name, Item3, is compared,
-            // and the match is case-sensitive.
-            App.Core.DeviceProfiles(list);
-            foreach (var item in list)
+            if (ProfileWrapper.ProfileNameExists(newProfileName))
             {
-                if (newProfileName == item.Item3)
-                {
-                    WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
-                    return false;
-                }
+                WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
+                return false;
             }
 
             return true;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows;
 using TeldaLio.Models;
@@ -87,15 +86,10 @@ namespace TeldaLio.ViewModels.Devices.Profile.Rx300
             if (IsDevice || _oldProfileName == newProfileName)
                 return true;
 
-            var list = new List<Tuple<uint, uint, string>>();
-            App.Core.DeviceProfiles(list);
-            foreach (var item in list)
+            if (ProfileWrapper.ProfileNameExists(newProfileName))
             {
-                if (newProfileName == item.Item3)
-                {
-                    WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
-                    return false;
-                }
+                WarningDialogView.ShowWarningDialog("The name already exists. Please, enter different name.", "");
+                return false;
             }
 
             return true;
