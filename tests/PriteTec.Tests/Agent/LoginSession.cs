@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 
 namespace PriteTec.Tests.Agent
@@ -41,19 +42,23 @@ namespace PriteTec.Tests.Agent
             readlink.WaitForExit();
 
             // The test's terminal from a client address, a client known by name only (pts/250)
-            // and a console login (pts/251).
+            // and a console login (pts/251), written as glibc's 384-byte x86_64 utmp records.
             var logins = new[] { Tuple.Create(Terminal, "127.0.0.2"), Tuple.Create("pts/250", "thinclient"), Tuple.Create("pts/251", "") };
-            string entries = string.Concat(logins.Select(login => string.Format(
-                "[7] [{0}] [{1}] [root    ] [{2}] [{3}] [0.0.0.0] [{4:yyyy-MM-ddTHH:mm:ss},000000+00:00]\n",
-                SleepPid, login.Item1.Replace("pts", "ts"), login.Item1, login.Item2, DateTime.UtcNow)));
-            var dump = Process.Start(new ProcessStartInfo("sh", "-c \"utmpdump -r > " + Utmp + " 2>/dev/null\"")
+            using (var writer = new BinaryWriter(File.Create(Utmp)))
             {
-                UseShellExecute = false,
-                RedirectStandardInput = true
-            });
-            dump.StandardInput.Write(entries);
-            dump.StandardInput.Close();
-            dump.WaitForExit();
+                foreach (var login in logins)
+                {
+                    var record = new byte[384];
+                    BitConverter.GetBytes((short)7).CopyTo(record, 0);
+                    BitConverter.GetBytes(SleepPid).CopyTo(record, 4);
+                    Encoding.ASCII.GetBytes(login.Item1).CopyTo(record, 8);
+                    Encoding.ASCII.GetBytes(login.Item1.Substring(login.Item1.Length - 4)).CopyTo(record, 40);
+                    Encoding.ASCII.GetBytes("root").CopyTo(record, 44);
+                    Encoding.ASCII.GetBytes(login.Item2).CopyTo(record, 76);
+                    BitConverter.GetBytes((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).CopyTo(record, 340);
+                    writer.Write(record);
+                }
+            }
         }
 
         public bool SleepRuns
