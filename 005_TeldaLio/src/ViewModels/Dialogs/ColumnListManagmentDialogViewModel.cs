@@ -10,7 +10,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// and renumbers the visible columns 0, 1, 2… in their current order, newly shown ones last;
     /// hidden ones get -1.
     /// </summary>
-    public class ColumnListManagmentDialogViewModel : SimpleBaseViewModel
+    public class ColumnListManagmentDialogViewModel : OkCancelDialogViewModel
     {
         public class ColumnItem
         {
@@ -44,9 +44,7 @@ namespace TeldaLio.ViewModels.Dialogs
             foreach (TableHeaderDescription header in _headers.Values.Where(h => !h.IsVisible))
                 header.Position = -1;
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// Reboot or shutdown schedule of App.SelectedDeviceGroup. Each field is a list of numbers and
     /// ranges ("1,15" or "1-5"); an empty field means any value.
     /// </summary>
-    public class DeviceGroupScheduleDialogViewModel : SimpleBaseViewModel
+    public class DeviceGroupScheduleDialogViewModel : OkCancelDialogViewModel
     {
         private readonly bool _reboot;
         private readonly ModelDeviceGroupSettings _settings;
@@ -58,9 +58,7 @@ namespace TeldaLio.ViewModels.Dialogs
             Schedule = schedule;
             _settings.Save((uint)App.SelectedDeviceGroup.Id);
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
 
         private static string Format(int[] values)

@@ -9,7 +9,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// One-off firmware update of App.SelectedDeviceGroup at a given time, from a firmware file
     /// on an FTP server. Apply is enabled by any change.
     /// </summary>
-    public class DeviceGroupScheduleFirmwareUpdateDialogViewModel : SimpleBaseViewModel
+    public class DeviceGroupScheduleFirmwareUpdateDialogViewModel : OkCancelDialogViewModel
     {
         private readonly ModelDeviceGroupSettings _settings;
         private string _url, _ftpUser, _ftpUserPassword;
@@ -75,9 +75,7 @@ namespace TeldaLio.ViewModels.Dialogs
             };
             _settings.Save((uint)App.SelectedDeviceGroup.Id);
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// <summary>
     /// Maps a device printer name (typed) to one of the printer drivers installed on the server.
     /// </summary>
-    public class MapPrinterDriverDialogViewModel : SimpleBaseViewModel
+    public class MapPrinterDriverDialogViewModel : OkCancelDialogViewModel
     {
         public List<string> InstalledPrinters { get; }
 
@@ -28,16 +28,12 @@ namespace TeldaLio.ViewModels.Dialogs
                 return;
             }
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
 
         public void Cancel(object sender, RoutedEventArgs e)
         {
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = false;
+            OnCancelClick(sender, e);
         }
     }
 }

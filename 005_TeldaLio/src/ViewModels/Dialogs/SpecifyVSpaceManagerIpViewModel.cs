@@ -7,7 +7,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// Address entry of the connect dialog: starts the manager connection with the start page's
     /// completion callback and closes the dialog with a true result.
     /// </summary>
-    public class SpecifyVSpaceManagerIpViewModel : SimpleBaseViewModel
+    public class SpecifyVSpaceManagerIpViewModel : OkCancelDialogViewModel
     {
         private readonly StartWindowViewModel _startWindow;
         private string _text;
@@ -39,9 +39,7 @@ namespace TeldaLio.ViewModels.Dialogs
             _startWindow.ConnectionInProgressText = string.Format("We are trying to connect to server {0}. Please wait.", Text);
             App.Core.ManagerConnect(Text, _startWindow.OnConnect);
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
 
         public void OnKeyUp(object sender, KeyEventArgs e)

@@ -7,7 +7,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// FTP server holding the firmware for an update of the selected devices; the caller reads
     /// the values after the dialog closes with true.
     /// </summary>
-    public class UpdateFirmwareDialogViewModel : SimpleBaseViewModel
+    public class UpdateFirmwareDialogViewModel : OkCancelDialogViewModel
     {
         public string Url { get; set; }
         public string UserLogin { get; set; }
@@ -27,9 +27,7 @@ namespace TeldaLio.ViewModels.Dialogs
                 return;
             }
 
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = true;
+            OnOkClick(sender, e);
         }
     }
 }
