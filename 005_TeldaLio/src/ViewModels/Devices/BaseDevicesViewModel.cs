@@ -163,21 +163,8 @@ namespace TeldaLio.ViewModels.Devices
         /// </summary>
         public void OpenDeviceSettings(DeviceViewModel device)
         {
-            ProfileWrapper deviceProfile;
             OperationResult result;
-            if (device.DeviceId >= 500)
-            {
-                var cfg = new DeviceConfigurationRx();
-                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                deviceProfile = (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
-            }
-            else
-            {
-                var cfg = new DeviceConfiguration();
-                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                deviceProfile = (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
-            }
-
+            ProfileWrapper deviceProfile = ReadDeviceProfile(device, out result);
             if (deviceProfile == null)
             {
                 WarningDialogView.ShowWarningDialog("Failed to get device settings.\nReason: " + Utils.OperationResultCodeToString(result), "");
@@ -185,6 +172,25 @@ namespace TeldaLio.ViewModels.Devices
             }
 
             Navigator.ParentNavigator.NavigateTo(NavigationFactory.PageType.NewProfile, deviceProfile, false, deviceProfile);
+        }
+
+        /// <summary>
+        /// The device's live configuration as a profile, or null when it cannot be read.
+        /// </summary>
+        public static ProfileWrapper ReadDeviceProfile(DeviceViewModel device, out OperationResult result)
+        {
+            if (device.DeviceId >= 500)
+            {
+                var cfg = new DeviceConfigurationRx();
+                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
+                return (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
+            }
+            else
+            {
+                var cfg = new DeviceConfiguration();
+                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
+                return (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
+            }
         }
 
         #region columns

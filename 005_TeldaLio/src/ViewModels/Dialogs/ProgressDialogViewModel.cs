@@ -121,28 +121,18 @@ namespace TeldaLio.ViewModels.Dialogs
             if (!device.IsOnline)
                 return "device is offline.";
 
+            // The devices are of the profile's model (ApplyProfile), so the target is too.
             OperationResult result;
-            if (Profile.DeviceId >= 500)
+            ProfileWrapper target = BaseDevicesViewModel.ReadDeviceProfile(device, out result);
+            if (target != null && Profile.DeviceId >= 500)
             {
-                var cfg = new DeviceConfigurationRx();
-                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                if (result == OperationResult.SUCCESS)
-                {
-                    var target = new ProfileWrapper(device, cfg);
-                    CopyRx((Rx300ProfileParameterToApply)SettingsState, Profile, target);
-                    result = App.Core.DeviceConfigurationSet(device.SerialNo, target.CfgRx);
-                }
+                CopyRx((Rx300ProfileParameterToApply)SettingsState, Profile, target);
+                result = App.Core.DeviceConfigurationSet(device.SerialNo, target.CfgRx);
             }
-            else
+            else if (target != null)
             {
-                var cfg = new DeviceConfiguration();
-                result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                if (result == OperationResult.SUCCESS)
-                {
-                    var target = new ProfileWrapper(device, cfg);
-                    Copy((ProfileParameterToApply)SettingsState, Profile, target);
-                    result = App.Core.DeviceConfigurationSet(device.SerialNo, target.Cfg);
-                }
+                Copy((ProfileParameterToApply)SettingsState, Profile, target);
+                result = App.Core.DeviceConfigurationSet(device.SerialNo, target.Cfg);
             }
 
             if (result == OperationResult.SUCCESS)
