@@ -392,10 +392,7 @@ namespace vSpaceConsoleCore
 
         private OperationResult ReadConfiguration<T>(ulong serialNo, T cfg)
         {
-            object stored;
-            if (!_deviceConfigurations.TryGetValue(serialNo, out stored) || !(stored is T)) return OperationResult.OPERATION_RESULT_DEVICE_IS_NOT_FOUND;
-            CopyFields(Clone((T)stored), cfg);
-            return OperationResult.SUCCESS;
+            return ReadStored(_deviceConfigurations, serialNo, cfg) ? OperationResult.SUCCESS : OperationResult.OPERATION_RESULT_DEVICE_IS_NOT_FOUND;
         }
 
         /// <summary>Passes a copy of each device to the devices callback.</summary>
@@ -435,9 +432,9 @@ namespace vSpaceConsoleCore
 
         public uint DeviceProfileAdd(DeviceConfigurationRx cfg) { return AddProfile(cfg); }
 
-        public bool DeviceProfileRead(uint recordId, DeviceConfiguration cfg) { return ReadProfile(recordId, cfg); }
+        public bool DeviceProfileRead(uint recordId, DeviceConfiguration cfg) { return ReadStored(_profiles, recordId, cfg); }
 
-        public bool DeviceProfileRead(uint recordId, DeviceConfigurationRx cfg) { return ReadProfile(recordId, cfg); }
+        public bool DeviceProfileRead(uint recordId, DeviceConfigurationRx cfg) { return ReadStored(_profiles, recordId, cfg); }
 
         public bool DeviceProfileUpdate(uint recordId, DeviceConfiguration cfg) { return UpdateProfile(recordId, cfg); }
 
@@ -450,15 +447,6 @@ namespace vSpaceConsoleCore
             uint id = ++_lastRecordId;
             _profiles[id] = Clone(cfg);
             return id;
-        }
-
-        /// <summary>Fills cfg with a copy of the stored profile; false if none of that kind exists.</summary>
-        private bool ReadProfile<T>(uint recordId, T cfg)
-        {
-            object stored;
-            if (!_profiles.TryGetValue(recordId, out stored) || !(stored is T)) return false;
-            CopyFields(Clone((T)stored), cfg);
-            return true;
         }
 
         private bool UpdateProfile<T>(uint recordId, T cfg)
@@ -483,6 +471,15 @@ namespace vSpaceConsoleCore
                 stream.Position = 0;
                 return (T)formatter.Deserialize(stream);
             }
+        }
+
+        /// <summary>Fills cfg with a copy of the stored value; false if none of that kind exists.</summary>
+        private static bool ReadStored<TKey, T>(IDictionary<TKey, object> store, TKey key, T cfg)
+        {
+            object stored;
+            if (!store.TryGetValue(key, out stored) || !(stored is T)) return false;
+            CopyFields(Clone((T)stored), cfg);
+            return true;
         }
 
         private static void CopyFields<T>(T from, T to)
