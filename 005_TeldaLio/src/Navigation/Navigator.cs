@@ -138,9 +138,6 @@ namespace TeldaLio.Navigation
         }
 
         /// <summary>
-        /// Appends a plain text item to the end of the trail.
-        /// </summary>
-        /// <summary>
         /// Shows text (such as the open tab) after the trail, in place of the previous such item.
         /// </summary>
         public void AddInformationItem(string text)
