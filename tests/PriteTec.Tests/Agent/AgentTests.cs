@@ -39,6 +39,7 @@ namespace PriteTec.Tests.Agent
             var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).CreateSubKey(@"SYSTEM\CurrentControlSet\Control\Multiuser");
             key.SetValue("Agent ID", Id);
             key.SetValue("SpaceManagerAddress", "127.0.0.1");
+            key.Flush();
             server = new ApiRestServer(new ServerSettings()) { Host = "127.0.0.1", Port = "8667" };
             server.Start();
         }

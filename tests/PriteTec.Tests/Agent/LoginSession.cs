@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 
@@ -42,20 +43,23 @@ namespace PriteTec.Tests.Agent
             readlink.WaitForExit();
 
             // The test's terminal from a client address, a client known by name only (pts/250)
-            // and a console login (pts/251), written as glibc's 384-byte x86_64 utmp records.
+            // and a console login (pts/251), written as glibc's utmp records: 384 bytes on x86_64 (32-bit
+            // ut_session at 336, ut_tv at 340), 400 on 64-bit Arm (64-bit ut_session at 336, ut_tv at 344).
             var logins = new[] { Tuple.Create(Terminal, "127.0.0.2"), Tuple.Create("pts/250", "thinclient"), Tuple.Create("pts/251", "") };
+            bool arm64 = RuntimeInformation.ProcessArchitecture == Architecture.Arm64;
             using (var writer = new BinaryWriter(File.Create(Utmp)))
             {
                 foreach (var login in logins)
                 {
-                    var record = new byte[384];
+                    var record = new byte[arm64 ? 400 : 384];
                     BitConverter.GetBytes((short)7).CopyTo(record, 0);
                     BitConverter.GetBytes(SleepPid).CopyTo(record, 4);
                     Encoding.ASCII.GetBytes(login.Item1).CopyTo(record, 8);
                     Encoding.ASCII.GetBytes(login.Item1.Substring(login.Item1.Length - 4)).CopyTo(record, 40);
                     Encoding.ASCII.GetBytes("root").CopyTo(record, 44);
                     Encoding.ASCII.GetBytes(login.Item2).CopyTo(record, 76);
-                    BitConverter.GetBytes((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).CopyTo(record, 340);
+                    long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    (arm64 ? BitConverter.GetBytes(now) : BitConverter.GetBytes((int)now)).CopyTo(record, arm64 ? 344 : 340);
                     writer.Write(record);
                 }
             }

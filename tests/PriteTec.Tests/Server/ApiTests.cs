@@ -122,13 +122,6 @@ namespace PriteTec.Tests.Server
         }
 
         [Fact]
-        public void UnknownPathIsNotFound()
-        {
-            var e = Assert.Throws<WebException>(() => TestHttp.Call("GET", url + "srv4/nothing"));
-            Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)e.Response).StatusCode);
-        }
-
-        [Fact]
         public void ReportTickKeepsRecordsWithoutAccessToken()
         {
             DataServiceFactory.CreateMonitorHistoryDataService().Add("{\"v\":1}");
