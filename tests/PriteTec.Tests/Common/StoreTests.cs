@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using PriteTec.Common.Db;
 using PriteTec.Common.Db.Records;
 using PriteTec.Server.Services.Data.Impl;
@@ -25,9 +27,10 @@ namespace PriteTec.Tests.Common
             Assert.True(store.AddOrUpdate(new AgentConfigRecord { VSpaceServerId = "a", CpuUsage = 70 }));
             Assert.True(store.AddOrUpdate(new AgentConfigRecord { VSpaceServerId = "a", CpuUsage = 80 }));
             Assert.True(store.AddOrUpdate(new AgentConfigRecord { VSpaceServerId = "b", CpuUsage = 90 }));
+            Assert.True(store.AddOrUpdate(new AgentConfigRecord { VSpaceServerId = "A", CpuUsage = 60 }));
             Assert.False(store.AddOrUpdate(new AgentConfigRecord { VSpaceServerId = "" }));
 
-            Assert.Equal(2, store.GetAll().Count);
+            Assert.Equal(3, store.GetAll().Count);
             Assert.Equal(80, store.Get("a").CpuUsage);
 
             Assert.True(store.UpdateAllAgentReportInterval(60000));
@@ -72,6 +75,21 @@ namespace PriteTec.Tests.Common
 
             Assert.True(store.Delete(left[0].Id));
             Assert.Single(store.GetAll());
+        }
+
+        [Fact]
+        public void MonitorHistoryTakesTwoThreadsAtOnce()
+        {
+            var store = MonitorHistoryDbImpl.NewInstance(dbFile, "MONITOR");
+            // LiteDB 5.0.21 maps a type unsafely on its first concurrent use; the first add maps it.
+            Assert.True(store.Add(new MonitorRecord { TimeStamp = 0, MonitorValue = "v" }));
+            var results = new bool[2][];
+            Parallel.For(0, 2, thread =>
+            {
+                results[thread] = Enumerable.Range(0, 50).Select(i => store.Add(new MonitorRecord { TimeStamp = i, MonitorValue = "v" }) && store.GetRecords(1).Count == 1).ToArray();
+            });
+            Assert.All(results.SelectMany(r => r), Assert.True);
+            Assert.Equal(101, store.GetAll().Count);
         }
 
         [Fact]

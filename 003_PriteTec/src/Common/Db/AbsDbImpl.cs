@@ -1,7 +1,9 @@
 namespace PriteTec.Common.Db
 {
     /// <summary>
-    /// Base of the LiteDB stores: the database file and the collection each store works on.
+    /// Base of the LiteDB stores: the database file and the collection each store works on. The file
+    /// is opened shared (several instances and threads wait for its lock) and compares strings
+    /// ordinally, as LiteDB 4 did.
     /// </summary>
     public abstract class AbsDbImpl
     {
@@ -10,7 +12,7 @@ namespace PriteTec.Common.Db
 
         protected AbsDbImpl(string dbName, string tableName)
         {
-            this.dbName = dbName;
+            this.dbName = "Filename=" + dbName + ";Connection=shared;Collation=en-US/Ordinal";
             this.dbTableName = tableName;
         }
     }

@@ -60,7 +60,7 @@ namespace PriteTec.Common.Db
             using (var db = new LiteDatabase(dbName))
             {
                 ILiteCollection<AgentConfigRecord> col = GetCollection(db);
-                IEnumerable<AgentConfigRecord> result = col.FindAll();
+                IEnumerable<AgentConfigRecord> result = col.FindAll().ToList();
                 if (result == null || result.Count() == 0)
                 {
                     return false;
