@@ -170,7 +170,7 @@ namespace TeldaLio.ViewModels.Devices.Profile
 
             // An out-of-range saved index leaves no resolution selected, for example index 5 with
             // only 3 entries.
-            SelectedResolution = ScreenResolutionsCollection.Count > profileWrapper.SelectedResolutionIndex ? ScreenResolutionsCollection[profileWrapper.SelectedResolutionIndex] : null;
+            SelectedResolution = profileWrapper.SelectedResolutionIndex >= 0 && ScreenResolutionsCollection.Count > profileWrapper.SelectedResolutionIndex ? ScreenResolutionsCollection[profileWrapper.SelectedResolutionIndex] : null;
 
             IsUsbAudioRedirection = profileWrapper.IsUsbAudioRedirection;
 
