@@ -40,7 +40,7 @@ namespace TeldaLio.ViewModels.Devices.Profile
             _visibleServers.SubItems.Clear();
             _addedServers.SubItems.Clear();
 
-            var visible = _profileWrapper.GetServerNameList();
+            var visible = _profileWrapper.GetServerNameList().Select(x => new ServerModel(x.ServerName, "")).ToList();
             foreach (var server in visible)
                 _visibleServers.SubItems.Add(new ServerListViewItemViewModel(server, GroupsListViewItemType.ServerVisibleByManager));
 
