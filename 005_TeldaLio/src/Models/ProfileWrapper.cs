@@ -512,7 +512,8 @@ namespace TeldaLio.Models
                 }
 
                 //Update servers
-                cfg_.servers_ = output;
+                if (cfg_ != null)
+                    cfg_.servers_ = output;
             }
         }
 
