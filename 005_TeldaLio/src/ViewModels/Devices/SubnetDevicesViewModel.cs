@@ -97,10 +97,15 @@ namespace TeldaLio.ViewModels.Devices
             }
             else
             {
-                App.SelectedDeviceGroup = null;
-                App.SelectedNetwork = subnetWrapper;
-                App.Core.DevicesNetwork((uint)_subnetWrapper.Id);
+                LoadDevices();
             }
+        }
+
+        protected override void LoadDevices()
+        {
+            App.SelectedDeviceGroup = null;
+            App.SelectedNetwork = _subnetWrapper;
+            App.Core.DevicesNetwork((uint)_subnetWrapper.Id);
         }
     }
 }
