@@ -15,7 +15,7 @@ namespace TeldaLio.Views.Dialogs.BaseDialog
         {
             var applicationStyles = new ResourceDictionary
             {
-                Source = new Uri("pack://application:,,,/TeldaLio;component/Views/Dialogs/BaseDialog/BaseDialogStyle.xaml", UriKind.Absolute)
+                Source = new Uri("pack://application:,,,/vSpaceConsole;component/Views/Dialogs/BaseDialog/BaseDialogStyle.xaml", UriKind.Absolute)
             };
             Resources.MergedDictionaries.Add(applicationStyles);
             var dialogStyle = Resources["BaseDialogStyle"] as Style;          
