@@ -25,7 +25,7 @@ namespace TeldaLio.ViewModels.Dialogs
     /// Lists the given devices (head rows) with check boxes; Apply adds the checked ones to
     /// App.SelectedDeviceGroup.
     /// </summary>
-    public class CheckBoxListDialogViewModel : SimpleBaseViewModel
+    public class CheckBoxListDialogViewModel : OkCancelDialogViewModel
     {
         public List<CheckBoxListItemViewModel> Items { get; }
 
@@ -39,19 +39,12 @@ namespace TeldaLio.ViewModels.Dialogs
             foreach (var item in Items.Where(x => x.IsChecked))
                 App.Core.DeviceGroupDeviceAdd((uint)App.SelectedDeviceGroup.Id, item.Device.SerialNo);
 
-            SetDialogResult(sender, true);
+            OnOkClick(sender, e);
         }
 
         public void Cancel(object sender, RoutedEventArgs e)
         {
-            SetDialogResult(sender, false);
-        }
-
-        private static void SetDialogResult(object sender, bool result)
-        {
-            Window window = Utils.FindParent<Window>((DependencyObject)sender);
-            if (window != null)
-                window.DialogResult = result;
+            OnCancelClick(sender, e);
         }
     }
 }
