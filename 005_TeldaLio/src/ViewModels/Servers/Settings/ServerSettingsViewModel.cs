@@ -113,18 +113,5 @@ namespace TeldaLio.ViewModels.Servers.Settings
             viewModels.Add(Navigator.CreateLevelUpBreadCrumbMenu("Settings", NavigationFactory.PageType.ServerSettings, null, false, _info));
             return viewModels;
         }
-
-        /// <summary>
-        /// The settings views reach the page through App.SelectedServerSettings, so a page shown
-        /// again from history takes that place back.
-        /// </summary>
-        public override void Activate()
-        {
-            if (Deactivated)
-            {
-                App.SelectedServerSettings = this;
-                base.Activate();
-            }
-        }
     }
 }
