@@ -72,7 +72,7 @@ namespace TeldaLio.Navigation
                 case PageType.NewProfile:
                     // A device's live settings: the device facts come from the wrapper's device.
                     var deviceProfile = (ProfileWrapper)parameters[0];
-                    return DeviceSettingsFactory.GreateSettingsTabs(deviceProfile, parameters.Length > 1 ? (DeviceModel)parameters[1] : new DeviceModel(deviceProfile));
+                    return DeviceSettingsFactory.GreateSettingsTabs(deviceProfile, new DeviceModel(deviceProfile));
                 default:
                     return null;
             }
