@@ -5,21 +5,30 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Runtime.Serialization.Formatters.Binary;
+using Newtonsoft.Json;
 
 namespace vSpaceConsoleCore
 {
     /// <summary>
-    /// In-memory stand-in: it reaches no manager server and no device. It keeps what the console
+    /// In-memory stand-in: it reaches no manager server and no device. What a manager and its
+    /// devices would report (premium features; servers with their sessions, printer drivers,
+    /// performance profiles and parameter values; devices with their configurations and the
+    /// servers they discover) it reads once, when created, from ReportFile beside this assembly;
+    /// without that file it knows no servers, sessions or devices. It keeps what the console
     /// gives it (manager address, search ranges, device groups with their members and settings,
-    /// device profiles and configurations, server parameters) and hands it back; there are no
-    /// servers, sessions or devices unless the console adds them, and commands meant for another
-    /// machine succeed without doing anything. Output lists are cleared and then filled; devices
-    /// are reported one by one to the registered devices callback. Record ids start at 1.
+    /// device profiles and configurations, server parameters) and hands it back, in memory only.
+    /// Disconnecting or stopping a session changes the sessions reported; other commands meant
+    /// for another machine succeed without doing anything. Output lists are cleared and then
+    /// filled; devices are reported one by one to the registered devices callback. Record ids
+    /// start after the highest performance profile id read (at 1 without the file).
     /// </summary>
     public class CoreWrapper
     {
         /// <summary>ServerParameterGet result for a parameter never set (0 = success).</summary>
         private const int ParameterNotSet = 2;
+
+        /// <summary>The file (beside this assembly) holding what the manager and its devices report; ManagerReport is its layout.</summary>
+        private const string ReportFile = "vSpaceConsoleCore.json";
 
         private string _managerAddress = "";
         private MngConSts _conStatus = MngConSts.MngOffline;
@@ -39,6 +48,42 @@ namespace vSpaceConsoleCore
         private readonly Dictionary<Tuple<string, ServerParameterId, int>, object> _serverParameters = new Dictionary<Tuple<string, ServerParameterId, int>, object>();
         private readonly List<Tuple<string, PerformanceProfileInformation>> _performanceProfiles = new List<Tuple<string, PerformanceProfileInformation>>();
         private readonly Dictionary<Tuple<string, string>, string> _printerMappings = new Dictionary<Tuple<string, string>, string>();
+        private readonly List<PremiumFeatureInformation> _premiumFeatures = new List<PremiumFeatureInformation>();
+        private readonly Dictionary<string, List<SessionData>> _sessions = new Dictionary<string, List<SessionData>>();
+        private readonly Dictionary<string, List<string>> _printerDrivers = new Dictionary<string, List<string>>();
+        private readonly Dictionary<Tuple<string, uint>, List<PerformanceProfileSetting>> _performanceProfileSettings = new Dictionary<Tuple<string, uint>, List<PerformanceProfileSetting>>();
+        private readonly Dictionary<string, Dictionary<ServerParameterId, object>> _reportedParameters = new Dictionary<string, Dictionary<ServerParameterId, object>>();
+        private readonly Dictionary<ulong, List<string>> _discoveredServers = new Dictionary<ulong, List<string>>();
+
+        /// <summary>Reads ReportFile if it is there: its servers, sessions, profiles and parameters, devices and their configurations become what this stand-in reports.</summary>
+        public CoreWrapper()
+        {
+            string path = Path.Combine(Path.GetDirectoryName(typeof(CoreWrapper).Assembly.Location), ReportFile);
+            if (!File.Exists(path)) return;
+            var report = JsonConvert.DeserializeObject<ManagerReport>(File.ReadAllText(path), new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace, DateParseHandling = DateParseHandling.None });
+            _premiumFeatures.AddRange(report.premium_features_);
+            foreach (var server in report.servers_)
+            {
+                string id = server.server_.id_;
+                _servers.Add(server.server_);
+                _sessions[id] = server.sessions_;
+                _printerDrivers[id] = server.printer_drivers_;
+                foreach (var profile in server.performance_profiles_)
+                {
+                    _performanceProfiles.Add(Tuple.Create(id, profile.profile_));
+                    _performanceProfileSettings[Tuple.Create(id, profile.profile_.id_)] = profile.settings_;
+                    _lastRecordId = Math.Max(_lastRecordId, profile.profile_.id_);
+                }
+                _reportedParameters[id] = server.parameters_;
+                SetReportedParameters(id);
+            }
+            foreach (var device in report.devices_)
+            {
+                _devices.Add(device.device_);
+                _deviceConfigurations[device.device_.serial_number_] = (object)device.configuration_ ?? device.configuration_rx_;
+                _discoveredServers[device.device_.serial_number_] = device.discovered_servers_;
+            }
+        }
 
         #region Manager
 
@@ -84,9 +129,11 @@ namespace vSpaceConsoleCore
             servers.AddRange(_servers);
         }
 
+        /// <summary>Gives the premium features read from ReportFile; flag has no effect here.</summary>
         public void ManagerPremiumFeatures(List<PremiumFeatureInformation> features, bool flag)
         {
             features.Clear();
+            features.AddRange(_premiumFeatures);
         }
 
         #endregion
@@ -111,12 +158,13 @@ namespace vSpaceConsoleCore
 
         public int ServerParameterSet(string serverId, ServerParameterId id, int index, string value) { return SetParameter(serverId, id, index, value); }
 
-        /// <summary>Forgets the parameters, printer mappings and custom performance profiles kept for the server.</summary>
+        /// <summary>Forgets the printer mappings and custom performance profiles kept for the server; its parameters go back to the values read from ReportFile.</summary>
         public int ServerSettingsRestoreDefaults(string serverId)
         {
             foreach (var key in _serverParameters.Keys.Where(k => k.Item1 == serverId).ToList()) _serverParameters.Remove(key);
             foreach (var key in _printerMappings.Keys.Where(k => k.Item1 == serverId).ToList()) _printerMappings.Remove(key);
-            _performanceProfiles.RemoveAll(p => p.Item1 == serverId);
+            _performanceProfiles.RemoveAll(p => p.Item1 == serverId && !p.Item2.predefined_);
+            SetReportedParameters(serverId);
             return 0;
         }
 
@@ -126,21 +174,32 @@ namespace vSpaceConsoleCore
             profiles.AddRange(_performanceProfiles.Where(p => p.Item1 == serverId).Select(p => p.Item2));
         }
 
-        /// <summary>Adds a custom profile and returns its id; a server would copy the predefined profile's settings.</summary>
+        /// <summary>Adds a custom profile with a copy of the predefined profile's settings and returns its id.</summary>
         public uint ServerPerformanceProfileAdd(string serverId, string name, uint predefinedProfileId)
         {
             uint id = ++_lastRecordId;
             _performanceProfiles.Add(Tuple.Create(serverId, new PerformanceProfileInformation { id_ = id, name_ = name }));
+            var settings = new List<PerformanceProfileSetting>();
+            ServerPerformanceProfileSettings(serverId, predefinedProfileId, settings);
+            _performanceProfileSettings[Tuple.Create(serverId, id)] = settings;
             return id;
         }
 
-        /// <summary>Profile settings are defined by a server; none is known here.</summary>
+        /// <summary>Gives copies of the profile's settings (read from ReportFile, or copied by ServerPerformanceProfileAdd).</summary>
         public void ServerPerformanceProfileSettings(string serverId, uint profileId, List<PerformanceProfileSetting> settings)
         {
             settings.Clear();
+            List<PerformanceProfileSetting> stored;
+            if (_performanceProfileSettings.TryGetValue(Tuple.Create(serverId, profileId), out stored)) settings.AddRange(stored.Select(Copy));
         }
 
-        public int ServerPerformanceProfileSettingSet(string serverId, uint profileId, uint settingId, int value) { return 0; }
+        public int ServerPerformanceProfileSettingSet(string serverId, uint profileId, uint settingId, int value)
+        {
+            List<PerformanceProfileSetting> stored;
+            if (_performanceProfileSettings.TryGetValue(Tuple.Create(serverId, profileId), out stored))
+                foreach (var setting in stored.Where(s => s.id_ == settingId)) setting.value_ = value;
+            return 0;
+        }
 
         /// <summary>Gives (printer name, driver name) for each mapping kept for the server.</summary>
         public void ServerPrinterMappings(string serverId, List<Tuple<string, string>> mappings)
@@ -161,16 +220,20 @@ namespace vSpaceConsoleCore
             return 0;
         }
 
-        /// <summary>The printer drivers installed on a server are unknown here: the list comes back empty.</summary>
+        /// <summary>Gives the printer drivers read from ReportFile for the server.</summary>
         public void ServerPrinterDrivers(string serverId, List<string> drivers)
         {
             drivers.Clear();
+            List<string> stored;
+            if (_printerDrivers.TryGetValue(serverId, out stored)) drivers.AddRange(stored);
         }
 
-        /// <summary>No server has sessions here: the list comes back empty; false for an unknown server.</summary>
+        /// <summary>Gives copies of the server's sessions; false for an unknown server.</summary>
         public bool ServerSessions(string serverId, List<SessionData> sessions)
         {
             sessions.Clear();
+            List<SessionData> stored;
+            if (_sessions.TryGetValue(serverId, out stored)) sessions.AddRange(stored.Select(Copy));
             return _servers.Any(s => s.id_ == serverId);
         }
 
@@ -183,9 +246,20 @@ namespace vSpaceConsoleCore
             return 0;
         }
 
-        public void ServerSessionDisconnect(string serverId, uint sessionId) { }
+        /// <summary>The session is reported as not connected from now on.</summary>
+        public void ServerSessionDisconnect(string serverId, uint sessionId)
+        {
+            List<SessionData> stored;
+            if (_sessions.TryGetValue(serverId, out stored))
+                foreach (var session in stored.Where(s => s.session_id_ == sessionId)) session.connected_ = false;
+        }
 
-        public void ServerSessionStop(string serverId, uint sessionId) { }
+        /// <summary>The session is no longer reported.</summary>
+        public void ServerSessionStop(string serverId, uint sessionId)
+        {
+            List<SessionData> stored;
+            if (_sessions.TryGetValue(serverId, out stored)) stored.RemoveAll(s => s.session_id_ == sessionId);
+        }
 
         private int GetParameter<T>(string serverId, ServerParameterId id, int index, ref T value)
         {
@@ -199,6 +273,15 @@ namespace vSpaceConsoleCore
         {
             _serverParameters[Tuple.Create(serverId, id, index)] = value;
             return 0;
+        }
+
+        /// <summary>Sets the server's parameters (index 0) to the values read from ReportFile; JSON numbers are read as long, kept as int.</summary>
+        private void SetReportedParameters(string serverId)
+        {
+            Dictionary<ServerParameterId, object> reported;
+            if (!_reportedParameters.TryGetValue(serverId, out reported)) return;
+            foreach (var parameter in reported)
+                SetParameter(serverId, parameter.Key, 0, parameter.Value is long ? (int)(long)parameter.Value : parameter.Value);
         }
 
         #endregion
@@ -338,11 +421,11 @@ namespace vSpaceConsoleCore
         /// <summary>Would search one range for devices; none can be reached here.</summary>
         public void DevicesSearchNetwork(uint rangeId) { }
 
-        /// <summary>Device states are unknown here, so every known device counts as offline.</summary>
+        /// <summary>A device with a nonzero state_ counts as online.</summary>
         public void DevicesCounters(ref int online, ref int offline)
         {
-            online = 0;
-            offline = _devices.Count;
+            online = _devices.Count(d => d.state_ != 0);
+            offline = _devices.Count - online;
         }
 
         /// <summary>Forgets the device, its stored configuration and its group memberships.</summary>
@@ -359,7 +442,7 @@ namespace vSpaceConsoleCore
 
         public OperationResult DeviceFirmwareUpdate(ulong serialNo, string url, string user, string password) { return OperationResult.NONE; }
 
-        /// <summary>Gives a copy of the configuration last set for the device; DEVICE_IS_NOT_FOUND if none of that kind.</summary>
+        /// <summary>Gives a copy of the configuration last set for the device (or read from ReportFile); DEVICE_IS_NOT_FOUND if none of that kind.</summary>
         public OperationResult DeviceConfigurationGet(ulong serialNo, DeviceConfiguration cfg) { return ReadConfiguration(serialNo, cfg); }
 
         public OperationResult DeviceConfigurationGet(ulong serialNo, DeviceConfigurationRx cfg) { return ReadConfiguration(serialNo, cfg); }
@@ -379,10 +462,12 @@ namespace vSpaceConsoleCore
 
         public OperationResult DeviceDiscoveredServerListRefresh(ulong serialNo) { return OperationResult.SUCCESS; }
 
-        /// <summary>No device discovers servers here: the list comes back empty.</summary>
+        /// <summary>Gives the servers read from ReportFile as discovered by the device.</summary>
         public OperationResult DeviceDiscoveredServerList(ulong serialNo, List<string> output)
         {
             output.Clear();
+            List<string> stored;
+            if (_discoveredServers.TryGetValue(serialNo, out stored)) output.AddRange(stored);
             return OperationResult.SUCCESS;
         }
 
@@ -486,6 +571,14 @@ namespace vSpaceConsoleCore
         {
             foreach (var field in typeof(T).GetFields())
                 field.SetValue(to, field.GetValue(from));
+        }
+
+        /// <summary>A new object with the same field values (lists are shared).</summary>
+        private static T Copy<T>(T from) where T : new()
+        {
+            var to = new T();
+            CopyFields(from, to);
+            return to;
         }
 
         /// <summary>Addresses hold the first octet in the lowest byte; this gives a comparable number.</summary>
