@@ -1,9 +1,12 @@
-// Stand-in for System.Management's WMI queries (only Win32_OperatingSystem memory, from /proc/meminfo) so the agent runs on Linux/Mono.
+// Stand-in for System.Management's WMI queries (only Win32_OperatingSystem memory, from /proc/meminfo, and
+// Win32_PerfFormattedData_PerfOS_Processor, from /proc/stat) so the agent runs on Linux/Mono.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace System.Management
 {
@@ -18,7 +21,7 @@ namespace System.Management
         public string QueryString { get; }
     }
 
-    public class ManagementObjectSearcher : IDisposable
+    public class ManagementObjectSearcher
     {
         readonly ObjectQuery query;
 
@@ -27,22 +30,18 @@ namespace System.Management
 
         /// <summary>As in WMI, a bad query or unknown class only fails when the result is enumerated.</summary>
         public ManagementObjectCollection Get() => new ManagementObjectCollection(query.QueryString);
-
-        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable, IDisposable
+    public class ManagementObjectCollection : IEnumerable
     {
         readonly string queryString;
 
         internal ManagementObjectCollection(string queryString) { this.queryString = queryString; }
 
         public IEnumerator GetEnumerator() => Wmi.Run(queryString).GetEnumerator();
-
-        public void Dispose() { }
     }
 
-    public class ManagementBaseObject : IDisposable
+    public class ManagementBaseObject
     {
         readonly IDictionary<string, object> properties;
 
@@ -57,8 +56,6 @@ namespace System.Management
                 throw new ManagementException("Not found");
             }
         }
-
-        public void Dispose() { }
     }
 
     public class ManagementObject : ManagementBaseObject
@@ -70,14 +67,56 @@ namespace System.Management
     {
         static readonly Regex SelectAll = new Regex(@"^\s*select\s+\*\s+from\s+(\w+)\s*$", RegexOptions.IgnoreCase);
 
-        /// <summary>Answers "SELECT * FROM Win32_OperatingSystem"; any other class is "Invalid class", anything else "Invalid query".</summary>
+        /// <summary>How long the processor rows are measured over.</summary>
+        const int ProcessorSampleMilliseconds = 1000;
+
+        /// <summary>Answers "SELECT * FROM Win32_OperatingSystem" and "... Win32_PerfFormattedData_PerfOS_Processor"; any other class is "Invalid class", anything else "Invalid query".</summary>
         internal static List<ManagementObject> Run(string queryString)
         {
             var m = SelectAll.Match(queryString ?? "");
             if (!m.Success) throw new ManagementException("Invalid query ");
-            if (!string.Equals(m.Groups[1].Value, "Win32_OperatingSystem", StringComparison.OrdinalIgnoreCase))
-                throw new ManagementException("Invalid class ");
-            return new List<ManagementObject> { OperatingSystem() };
+            switch (m.Groups[1].Value.ToLowerInvariant())
+            {
+                case "win32_operatingsystem": return new List<ManagementObject> { OperatingSystem() };
+                case "win32_perfformatteddata_perfos_processor": return Processors();
+                default: throw new ManagementException("Invalid class ");
+            }
+        }
+
+        /// <summary>
+        /// One row per logical processor (Name "0", "1", ...) and "_Total" last, as WMI lists them.
+        /// PercentProcessorTime is the busy share in whole percent (UInt64, as WMI gives it) over
+        /// ProcessorSampleMilliseconds: the jiffies in /proc/stat other than idle and iowait.
+        /// </summary>
+        static List<ManagementObject> Processors()
+        {
+            var before = ProcessorTimes();
+            Thread.Sleep(ProcessorSampleMilliseconds);
+            var rows = new List<ManagementObject>();
+            foreach (var after in ProcessorTimes().Where(t => before.ContainsKey(t.Key)).OrderBy(t => t.Key == "_Total"))
+            {
+                ulong total = after.Value[0] - before[after.Key][0];
+                ulong idle = after.Value[1] - before[after.Key][1];
+                rows.Add(new ManagementObject(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+                {
+                    ["Name"] = after.Key,
+                    ["PercentProcessorTime"] = total == 0 ? 0UL : (ulong)Math.Round(100.0 * (total - idle) / total),
+                }));
+            }
+            return rows;
+        }
+
+        /// <summary>By processor name ("_Total" for the "cpu" line): { all jiffies, idle + iowait jiffies }.</summary>
+        static Dictionary<string, ulong[]> ProcessorTimes()
+        {
+            var times = new Dictionary<string, ulong[]>();
+            foreach (var line in File.ReadAllLines("/proc/stat").Where(l => l.StartsWith("cpu")))
+            {
+                var f = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                var jiffies = f.Skip(1).Take(8).Select(v => ulong.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                times[f[0] == "cpu" ? "_Total" : f[0].Substring(3)] = new[] { jiffies.Aggregate((a, b) => a + b), jiffies[3] + jiffies[4] };
+            }
+            return times;
         }
 
         /// <summary>
