@@ -31,7 +31,6 @@ namespace Grapevine.Client
 
     public interface IRestResponse
     {
-        HttpStatusCode StatusCode { get; }
         bool ReturnedError { get; }
         string Error { get; }
         string GetContent();
@@ -43,7 +42,6 @@ namespace Grapevine.Client
 
         internal RestResponse(HttpWebResponse response)
         {
-            StatusCode = response.StatusCode;
             ReturnedError = (int)response.StatusCode >= 400;
             Error = ReturnedError ? (int)response.StatusCode + " " + response.StatusDescription : string.Empty;
             using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
@@ -52,7 +50,6 @@ namespace Grapevine.Client
             }
         }
 
-        public HttpStatusCode StatusCode { get; }
         public bool ReturnedError { get; }
         public string Error { get; }
 

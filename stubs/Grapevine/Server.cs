@@ -67,7 +67,7 @@ namespace Grapevine.Server
         public string Port { get; set; } = "1234";
     }
 
-    public class RestServer : IDisposable
+    public class RestServer
     {
         private readonly IServerSettings settings;
         private HttpListener listener;
@@ -133,11 +133,6 @@ namespace Grapevine.Server
             listener.Close();
             worker.Join(5000);
             OnAfterStop?.Invoke();
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         private void Listen()

@@ -32,8 +32,7 @@ namespace PriteTec.Agent.WebClient
             return new RestClient
             {
                 Host = AgentConfigManager.GetInstance().GetvSpaceManagerAddress(),
-                Port = SERVER_PORT,
-                Scheme = UriScheme.Http
+                Port = SERVER_PORT
             };
         }
     }

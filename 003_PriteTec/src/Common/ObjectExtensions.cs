@@ -10,10 +10,6 @@ namespace PriteTec.Common
         /// </summary>
         public static string ToStringExt(this object value)
         {
-            if (value == null)
-            {
-                return "null";
-            }
             try
             {
                 return JsonUtil.Serialize(value);
