@@ -55,7 +55,7 @@ namespace vSpaceConsoleCore
         private readonly Dictionary<string, Dictionary<ServerParameterId, object>> _reportedParameters = new Dictionary<string, Dictionary<ServerParameterId, object>>();
         private readonly Dictionary<ulong, List<string>> _discoveredServers = new Dictionary<ulong, List<string>>();
 
-        /// <summary>Reads ReportFile if it is there: its servers, sessions, profiles and parameters, devices and their configurations become what this stand-in reports.</summary>
+        /// <summary>Reads ReportFile if it is there: its servers, sessions, profiles and parameters, devices and their configurations, and search ranges become what this stand-in reports.</summary>
         public CoreWrapper()
         {
             string path = Path.Combine(Path.GetDirectoryName(typeof(CoreWrapper).Assembly.Location), ReportFile);
@@ -83,6 +83,7 @@ namespace vSpaceConsoleCore
                 _deviceConfigurations[device.device_.serial_number_] = (object)device.configuration_ ?? device.configuration_rx_;
                 _discoveredServers[device.device_.serial_number_] = device.discovered_servers_;
             }
+            foreach (var range in report.search_ranges_) DeviceSearchRangeAdd(range);
         }
 
         #region Manager

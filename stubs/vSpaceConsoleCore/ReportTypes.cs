@@ -6,12 +6,13 @@ using System.Collections.Generic;
 
 namespace vSpaceConsoleCore
 {
-    /// <summary>What a manager and its devices would report, as CoreWrapper reads it from vSpaceConsoleCore.json.</summary>
+    /// <summary>What a manager and its devices would report (and the search ranges the manager keeps), as CoreWrapper reads it from vSpaceConsoleCore.json.</summary>
     internal class ManagerReport
     {
         public List<PremiumFeatureInformation> premium_features_ = new List<PremiumFeatureInformation>();
         public List<ServerReport> servers_ = new List<ServerReport>();
         public List<DeviceReport> devices_ = new List<DeviceReport>();
+        public List<DeviceSearchRange> search_ranges_ = new List<DeviceSearchRange>();
     }
 
     /// <summary>A server with its sessions, printer drivers, performance profiles and starting parameter values (by ServerParameterId name; numbers or text).</summary>
