@@ -19,14 +19,16 @@ namespace PriteTec.Server.Configs
         {
             try
             {
-                var key = GetRegistryKey(KEY_PATH);
-                if( key != null ) {
+                using (var key = GetRegistryKey(KEY_PATH))
+                {
+                    if( key != null ) {
 
-                    return new Uri(key.GetValue("MPortalURL").ToString()).Host;
+                        return new Uri(key.GetValue("MPortalURL").ToString()).Host;
 
-                }
-                else {
-                    return null;
+                    }
+                    else {
+                        return null;
+                    }
                 }
             }
             catch (Exception e)

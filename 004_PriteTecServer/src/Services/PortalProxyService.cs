@@ -172,8 +172,9 @@ namespace PriteTec.Server.Services {
 
                 NcLogger.Debug(logger, " DEBUG 1 : " + url);
                 
-                var httpcontent = new StringContent(jsonString, Encoding.UTF8, "application/json");
-                var batchResponse = await PortalClientFactory.CreateHttpClientWithToken(accessToken).PostAsync(url, httpcontent);
+                using var httpcontent = new StringContent(jsonString, Encoding.UTF8, "application/json");
+                using var httpClient = PortalClientFactory.CreateHttpClientWithToken(accessToken);
+                using var batchResponse = await httpClient.PostAsync(url, httpcontent);
 
                 // The body is read before the status is checked so it can be logged on success.
                 string json = await batchResponse.Content.ReadAsStringAsync();
