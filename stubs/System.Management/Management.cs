@@ -21,7 +21,7 @@ namespace System.Management
         public string QueryString { get; }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         readonly ObjectQuery query;
 
@@ -30,15 +30,20 @@ namespace System.Management
 
         /// <summary>As in WMI, a bad query or unknown class only fails when the result is enumerated.</summary>
         public ManagementObjectCollection Get() => new ManagementObjectCollection(query.QueryString);
+
+        /// <summary>Nothing to release: the answers are read from /proc.</summary>
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         readonly string queryString;
 
         internal ManagementObjectCollection(string queryString) { this.queryString = queryString; }
 
         public IEnumerator GetEnumerator() => Wmi.Run(queryString).GetEnumerator();
+
+        public void Dispose() { }
     }
 
     public class ManagementBaseObject

@@ -19,10 +19,12 @@ namespace PriteTec.Agent.Logic.Config
         {
             try
             {
-                RegistryKey rKey = GetRegistryKey(KEY_PATH);
-                if (null != rKey)
+                using (RegistryKey rKey = GetRegistryKey(KEY_PATH))
                 {
-                    return rKey.GetValue(key).ToString();
+                    if (null != rKey)
+                    {
+                        return rKey.GetValue(key).ToString();
+                    }
                 }
                 
                 return null;

@@ -99,11 +99,11 @@ namespace PriteTec.Agent.Logic.Service
         public List<Account> GetAccounts()
         {
             var accounts = new List<Account>();
-            try
+            foreach (ITerminalServicesSession session in GetSessions())
             {
-                // An exception on any session aborts the loop, and the accounts gathered so far
-                // are returned.
-                foreach (ITerminalServicesSession session in GetSessions())
+                // A session that throws while being read is logged and left out; the others are
+                // still listed.
+                try
                 {
                     // Sessions with no user, such as listener sessions, are skipped.
                     if (session.UserAccount != null)
@@ -129,7 +129,7 @@ namespace PriteTec.Agent.Logic.Service
                         account.Type = GetAccountType(clientName, clientIp);
                         account.State = GetAccountState(session.ConnectionState);
                         // Reading LoginTime.Value throws when the login time is null; the catch
-                        // below then ends the enumeration.
+                        // below then skips this session.
                         account.LoginTimestamp = DateTimeConverter
                                 .DateTimeToUnixTime(
                                     session.LoginTime.Value);
@@ -142,10 +142,10 @@ namespace PriteTec.Agent.Logic.Service
                         }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                logger.Error(e.StackTrace);
+                catch (Exception e)
+                {
+                    logger.Error(e.StackTrace);
+                }
             }
             return accounts;
         }

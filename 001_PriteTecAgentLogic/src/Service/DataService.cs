@@ -85,6 +85,10 @@ namespace PriteTec.Agent.Logic.Service
         /// </summary>
         private static bool isHandle = false;
         /// <summary>
+        /// Guards the check and set of isHandle.
+        /// </summary>
+        private static readonly object handleLock = new object();
+        /// <summary>
         /// 이력 기록 조회
         /// </summary>
         /// <param name="count"></param>
@@ -92,12 +96,15 @@ namespace PriteTec.Agent.Logic.Service
         {
             NcLogger.Debug(logger, "Handle() Started");
             var ret = new List<MonitorRecord>();
-            if (isHandle)
+            lock (handleLock)
             {
-                NcLogger.Warn(logger, "Get Records still running");
-                return ret;
+                if (isHandle)
+                {
+                    NcLogger.Warn(logger, "Get Records still running");
+                    return ret;
+                }
+                isHandle = true;
             }
-            isHandle = true;
             try
             {
                 // Records older than now minus one day are cleared, and rows that are still older

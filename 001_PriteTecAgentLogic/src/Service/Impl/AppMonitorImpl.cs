@@ -93,7 +93,7 @@ namespace PriteTec.Agent.Logic.Service.Impl
                 return null;
             }
             AppInfo ret = new AppInfo();
-            var process = System.Diagnostics.Process.GetProcessById(id);
+            using var process = System.Diagnostics.Process.GetProcessById(id);
             System.Diagnostics.ProcessModule processModule = null;
             try
             {
@@ -102,9 +102,8 @@ namespace PriteTec.Agent.Logic.Service.Impl
             catch (Exception e)
             {
                 NcLogger.Error(logger, e.StackTrace);
-                // Reading MainModule can be denied; the exception is rethrown, which ends the
-                // caller's loop.
-                throw e;
+                // Reading MainModule can be denied; the module then stays null and the app is
+                // named after its process below.
             }
             try
             {
@@ -134,10 +133,10 @@ namespace PriteTec.Agent.Logic.Service.Impl
                 ret.ThreadCount = process.Threads.Count;
                 //  IO Total byte
                 String instanceName = ProcessManager.GetInstanceName(id);
-                System.Diagnostics.PerformanceCounter readCounter
+                using System.Diagnostics.PerformanceCounter readCounter
                             = new System.Diagnostics.PerformanceCounter("Process", "IO Read Bytes/sec", instanceName);
-                var writeCounter = new System.Diagnostics.PerformanceCounter("Process", "IO Write Bytes/sec", instanceName);
-                var totalCounter = new System.Diagnostics.PerformanceCounter("Process", "IO Data Bytes/sec", instanceName);
+                using var writeCounter = new System.Diagnostics.PerformanceCounter("Process", "IO Write Bytes/sec", instanceName);
+                using var totalCounter = new System.Diagnostics.PerformanceCounter("Process", "IO Data Bytes/sec", instanceName);
 
                 // Rate counters need a priming sample and a second read about a second later;
                 // without the sleep the reads return zero. This makes each process cost at least

@@ -20,6 +20,11 @@ namespace PriteTec.Agent.Logic.Service.Impl
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
+        /// The counter repair started last, if any.
+        /// </summary>
+        private static Thread fixThread;
+
+        /// <summary>
         /// Returns total CPU percent rounded to two places. WMI is tried first; a zero result (idle
         /// host, error, or no per-core rows) falls through to the performance counter path.
         /// </summary>
@@ -35,9 +40,12 @@ namespace PriteTec.Agent.Logic.Service.Impl
             if (counter == null)
             {
                 // The counter repair runs on its own thread so this sample returns at once instead
-                // of waiting for the repair process.
-                Thread thread = new Thread(new ThreadStart(FixPerformanceCounterIssue));
-                thread.Start();
+                // of waiting for the repair process; a repair still running is not started again.
+                if (fixThread == null || !fixThread.IsAlive)
+                {
+                    fixThread = new Thread(new ThreadStart(FixPerformanceCounterIssue));
+                    fixThread.Start();
+                }
 
 
                 // 0.1 rather than 0 is returned whenever no reading is available.
@@ -89,9 +97,10 @@ namespace PriteTec.Agent.Logic.Service.Impl
             {
                 int used_count = 0;
                 decimal sum = 0.00M;
-                ManagementObjectSearcher objects = new ManagementObjectSearcher("select * from Win32_PerfFormattedData_PerfOS_Processor");
+                using ManagementObjectSearcher objects = new ManagementObjectSearcher("select * from Win32_PerfFormattedData_PerfOS_Processor");
+                using ManagementObjectCollection collection = objects.Get();
 
-                foreach (ManagementObject mo in objects.Get())
+                foreach (ManagementObject mo in collection)
                 {
                     if (mo["Name"].ToString() == "_Total")
                     {

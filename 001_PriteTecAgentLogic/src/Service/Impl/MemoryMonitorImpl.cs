@@ -21,9 +21,9 @@ namespace PriteTec.Agent.Logic.Service.Impl
 
         public MemoryUsage GetMemoryUsage()
         {
-            ManagementObjectSearcher searcher =
+            using ManagementObjectSearcher searcher =
                 new ManagementObjectSearcher(new ObjectQuery("SELECT * FROM Win32_OperatingSystem"));
-            ManagementObjectCollection collection = searcher.Get();
+            using ManagementObjectCollection collection = searcher.Get();
             MemoryUsage memoryUsage = new MemoryUsage();
             foreach (ManagementObject queryObj in collection)
             {
