@@ -139,7 +139,7 @@ namespace TeldaLio.ViewModels.Dialogs.Rx300
 
         /// <summary>
         /// Hides the list and shows the loading indicator until the background refresh finishes. If
-        /// the refresh throws, the task swallows the exception and the list stays disabled.
+        /// the refresh throws, the continuation still shows the list again.
         /// </summary>
         private void RefreshServersList()
         {
@@ -151,6 +151,8 @@ namespace TeldaLio.ViewModels.Dialogs.Rx300
                     _profileWrapper.RefreshDiscoveredServerList();
 
                     RefreshDeviceServersList();
+                }).ContinueWith(t =>
+                {
                     // Set from the worker thread, and only after the list has been rebuilt on the
                     // UI thread, so the list is never shown half filled.
                     this.LoadingVisibility = System.Windows.Visibility.Collapsed;
