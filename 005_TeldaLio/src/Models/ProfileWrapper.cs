@@ -327,9 +327,9 @@ namespace TeldaLio.Models
                 {
                     WarningDialogView.ShowWarningDialog("Failed to store device profile in database.", "");
                 }
-                // The profile path always returns false, even after a successful update. Only the
-                // device path returns true.
-                return false;
+                // The profile path returns whether the database update succeeded, as the device
+                // path returns whether the push did.
+                return Ret;
             }
         }
 
