@@ -579,7 +579,7 @@ namespace TeldaLio.ViewModels.Devices.LeftMenu
                         WarningDialogView.ShowWarningDialog("Please, enter group name.");
                         return false;
                     }
-                    else if (Name == "LAN" || Name == "All Devices")
+                    else if (Name.Trim() == "LAN" || Name.Trim() == "All Devices")
                     {
                         WarningDialogView.ShowWarningDialog("Reserved name. Please, enter different name.");
                         return false;
