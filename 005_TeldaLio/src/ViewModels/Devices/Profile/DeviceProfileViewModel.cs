@@ -15,9 +15,9 @@ namespace TeldaLio.ViewModels.Devices.Profile
         public DeviceProfileViewModel(ProfileWrapper profileWrapper) : base(profileWrapper)
         {
             #region Information
-            // Names may hold letters, digits, space, underscore and '#'; the "#-." part is a range
-            // from '#' to '.', so it also admits characters such as '$', '%', '&', '(' and ','.
-            var infoViewModel = new ProfileInformationViewModel(profileWrapper, new Regex("^[a-zA-Z0-9 _#-.]+$")) { ProfileCaption = "Profile Name" };
+            // Names may hold letters, digits, space, underscore, '#', '.' and '-'; the '-' comes
+            // last so it is not read as a range.
+            var infoViewModel = new ProfileInformationViewModel(profileWrapper, new Regex("^[a-zA-Z0-9 _#.-]+$")) { ProfileCaption = "Profile Name" };
             infoViewModel.ProfileNamechanged += (s, e) =>
             {
                 ProfileHeaderViewModel.ProfileName = infoViewModel.ProfileNameValidationViewModel.Text;
