@@ -38,8 +38,8 @@ namespace TeldaLio.ViewModels.Devices.Profile
 
         protected override void WriteChanges()
         {
-                // Only trailing spaces are removed before saving; leading spaces are kept.
-                _profileWrapper.SaveInformation(ProfileNameValidationViewModel.Text.TrimEnd());
+                // Spaces at both ends are removed before saving, as in the duplicate check.
+                _profileWrapper.SaveInformation(ProfileNameValidationViewModel.Text.Trim());
 
             _oldProfileName = _profileWrapper.ProfileName;
 

@@ -52,7 +52,7 @@ namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 
         protected override void WriteChanges()
         {
-            _profileWrapper.SaveGeneralInfo(ProfileNameValidationViewModel.Text.TrimEnd(), IsApplicationMode, IsRequirePassword, Password);
+            _profileWrapper.SaveGeneralInfo(ProfileNameValidationViewModel.Text.Trim(), IsApplicationMode, IsRequirePassword, Password);
 
             if (_oldProfileName != _profileWrapper.ProfileName)
             {
