@@ -69,7 +69,7 @@ namespace TeldaLio.ViewModels.Servers
                     _selectedItemsList.Add(session);
                 }
 
-                IsGenericButtonsEnabled = _selectedItemsList.Count > 0;
+                UpdateButtonsPanel();
             }
 
             // Registers this instance for manager refreshes; Dispose registers null, so only one
