@@ -380,8 +380,8 @@ namespace TeldaLio.ViewModels
                 if (_devicesOfflineCount == value) return;
                 _devicesOfflineCount = value;
                 OnPropertyChanged("DevicesOfflineCount");
-                // Raises the online string name although the value is the offline count.
-                OnPropertyChanged("DevicesOnlineCountStr");
+                // The offline string is built from the count, so it is renotified too.
+                OnPropertyChanged("DevicesOfflineCountStr");
             }
         }
 
