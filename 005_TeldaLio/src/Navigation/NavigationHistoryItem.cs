@@ -87,7 +87,7 @@ namespace TeldaLio.Navigation
                 (HistoryObject as IDisposable)?.Dispose();
                 if (navigator != null)
                 {
-                    HistoryObjectNavigator.SetParentHistorySupportViewModel(null);
+                    navigator.SetParentHistorySupportViewModel(null);
                 }
 
                 HistoryObjectNavigator = null;
