@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using TeldaLio.Models;
 using static TeldaLio.Utilites.Enums;
 using TeldaLio.Utilites.Interfaces;
@@ -27,19 +28,30 @@ namespace TeldaLio.ViewModels.Common
                 OnPropertyChanged("IsLast");
             }
         }
-        public bool IsFirst { get; set; }
+        private bool _isFirst;
+        public bool IsFirst
+        {
+            get { return _isFirst; }
+            set
+            {
+                _isFirst = value;
+                OnPropertyChanged("IsFirst");
+            }
+        }
 
         private ObservableCollection<IGroupsListViewItem> _parentCollection;
+        private NotifyCollectionChangedEventHandler _onParentCollectionChanged;
 
         /// <summary>
-        /// No bounds check: moving the first item up or the last item down gives an out-of-range
-        /// index. The model list is rebuilt from the new order, so every parent item must be this
-        /// type.
+        /// Moving the first item up or the last item down does nothing. The model list is rebuilt
+        /// from the new order, so every parent item must be this type.
         /// </summary>
         private void Move(bool up = true)
         {
-            _serverGroupModel.Servers.Clear();
             int oldPos = _parentCollection.IndexOf(this);
+            if (up ? oldPos <= 0 : oldPos + 1 >= _parentCollection.Count)
+                return;
+            _serverGroupModel.Servers.Clear();
             _parentCollection.Remove(this);
             int newPos = up ? oldPos - 1 : oldPos + 1;
             _parentCollection.Insert(newPos, this);
@@ -62,8 +74,10 @@ namespace TeldaLio.ViewModels.Common
 
         public void RemoveFromGroup()
         {
-            // Removes only the view item; the group model's server list is left unchanged.
+            // Removes only the view item; the group model's server list is left unchanged. The
+            // item stops following the collection it has left.
             _parentCollection.Remove(this);
+            _parentCollection.CollectionChanged -= _onParentCollectionChanged;
         }    
 
         public ServerGroupItemViewModel(ServerModel server, ObservableCollection<IGroupsListViewItem> parentCollection, ServerGroupModel serverGroupModel) : base()
@@ -78,7 +92,7 @@ namespace TeldaLio.ViewModels.Common
             // The first and last flags are recomputed only when the collection changes, not at
             // construction.
             if (parentCollection != null)
-                parentCollection.CollectionChanged += (s, e) =>
+                parentCollection.CollectionChanged += _onParentCollectionChanged = (s, e) =>
                 {
                     int index = parentCollection.IndexOf(this);
                     IsLast = (index == parentCollection.Count - 1);
