@@ -167,6 +167,15 @@ namespace TeldaLio.ViewModels.Common
                                     handler2(s, EventArgs.Empty);
                                 }
                             };
+                            // Sub-items the item already holds when it is added are hooked the same way.
+                            foreach (IGroupsListViewItem oldSubListItem in newListItem.SubItems)
+                            {
+                                if (!oldSubListItem.IsSubscribed)
+                                {
+                                    oldSubListItem.OnSelectionChangedByClick += (s5, e5) => SelectionOrCollectionChanged?.Invoke(s5, EventArgs.Empty);
+                                    oldSubListItem.IsSubscribed = true;
+                                }
+                            }
                             newListItem.IsSubscribed = true;
                         }
                     }
