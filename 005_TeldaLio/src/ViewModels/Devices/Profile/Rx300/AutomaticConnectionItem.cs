@@ -115,7 +115,8 @@ namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Null and empty hash alike, as Equals treats them; Type is left out as in Equals.
+            return (Name ?? "").GetHashCode() ^ (IpAdressStr ?? "").GetHashCode();
         }
         #endregion
     }
