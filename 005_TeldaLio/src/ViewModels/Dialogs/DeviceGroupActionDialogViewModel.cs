@@ -309,12 +309,12 @@ namespace TeldaLio.ViewModels.Dialogs
                 }
                 catch (Exception exception)
                 {
-                    // If serialization fails, the group name is stored in place of the settings
-                    // JSON, and the write below still runs.
-                    settingsString = App.SelectedDeviceGroup.GroupName;
+                    // If serialization fails, nothing is written, so the stored settings stay as
+                    // they were.
                     // The HResult is shown in hex. For example, -2146233079 displays as
                     // 0x80131509.
                     WarningDialogView.ShowWarningDialog("Failed to serialize device group settings.\n\nError code: 0x" + exception.HResult.ToString("X"), "");
+                    return;
                 }
 
                 App.Core.DeviceGroupSetSettings((UInt32)App.SelectedDeviceGroup.Id, settingsString);
