@@ -15,7 +15,7 @@ namespace PriteTec.Tests.TeldaLio
     /// Servers inside a group, connection items and history items; this logic loads without WPF,
     /// so it runs under Mono.
     /// </summary>
-    public class GroupAndSubnetTests
+    public class GroupsAndHistoryTests
     {
         private class Page : IHistoryObject
         {
