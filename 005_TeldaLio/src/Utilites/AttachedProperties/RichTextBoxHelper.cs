@@ -46,7 +46,7 @@ namespace TeldaLio.Utilites.AttachedProperties
             // property back.
             if (range.Text != newText)
             {
-                range.Text = newText;
+                range.Text = newText ?? string.Empty;
             }
         }
 
