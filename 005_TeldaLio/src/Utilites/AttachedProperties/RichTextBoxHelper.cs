@@ -43,8 +43,8 @@ namespace TeldaLio.Utilites.AttachedProperties
             var doc = richTextBox.Document;
             var range = new TextRange(doc.ContentStart, doc.ContentEnd);
             // This check stops the loop: setting Text raises TextChanged, which writes the
-            // property back.
-            if (range.Text != newText)
+            // property back. The range ends with a paragraph break that is not part of the value.
+            if (range.Text != newText + "\r\n")
             {
                 range.Text = newText ?? string.Empty;
             }
@@ -62,8 +62,9 @@ namespace TeldaLio.Utilites.AttachedProperties
             var text = range.Text;
 
             // A whole-document range ends with a paragraph break. For example, "abc" comes back as
-            // "abc\r\n" and is stored once; then both values match.
-            if (xaml != text)
+            // "abc\r\n", and the break is dropped so the stored value stays "abc".
+            if (text.EndsWith("\r\n")) text = text.Substring(0, text.Length - 2);
+            if ((xaml ?? string.Empty) != text)
             {
                 SetDocumentText(richTextBox, text);
             }
