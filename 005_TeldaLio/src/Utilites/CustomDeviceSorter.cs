@@ -98,13 +98,13 @@ namespace TeldaLio.Utilites
                     result = CompareObjects(
                         GetValueByNameFronInstance(dev1, _compareFieldName),
                         GetValueByNameFronInstance(dev2, _compareFieldName));
-                    // Equal column values fall back to Priority; equal priorities still give a
-                    // nonzero result, so a tie is never reported as equal.
+                    // Equal column values fall back to Priority; only equal priorities, as when a
+                    // row meets itself, are reported as equal.
                     if (result == 0)
                     {
                         if (dev1.Priority > dev2.Priority)
                             result = _sortDirectionFactor;
-                        else
+                        else if (dev1.Priority < dev2.Priority)
                             result = -1 * _sortDirectionFactor;
                     }
                 }
@@ -128,7 +128,7 @@ namespace TeldaLio.Utilites
                         {
                             if (dev1.Priority > dev2.Parent.Priority)
                                 result = _sortDirectionFactor;
-                            else
+                            else if (dev1.Priority < dev2.Parent.Priority)
                                 result = -1 * _sortDirectionFactor;
                         }
                     }
@@ -149,7 +149,7 @@ namespace TeldaLio.Utilites
                         {
                             if (dev1.Parent.Priority > dev2.Priority)
                                 result = _sortDirectionFactor;
-                            else
+                            else if (dev1.Parent.Priority < dev2.Priority)
                                 result = -1 * _sortDirectionFactor;
                         }
                     }
@@ -160,7 +160,7 @@ namespace TeldaLio.Utilites
                     {
                         // Children of one parent keep ChildIndex order; the factor here is applied
                         // again at the end, so their order stays ascending in both directions.
-                        result = dev1.ChildIndex < dev2.ChildIndex ? -1 * _sortDirectionFactor : 1 * _sortDirectionFactor;
+                        result = dev1.ChildIndex.CompareTo(dev2.ChildIndex) * _sortDirectionFactor;
                     }
                     else
                     {
@@ -171,7 +171,7 @@ namespace TeldaLio.Utilites
                         {
                             if (dev1.Parent.Priority > dev2.Parent.Priority)
                                 result = _sortDirectionFactor;
-                            else
+                            else if (dev1.Parent.Priority < dev2.Parent.Priority)
                                 result = -1 * _sortDirectionFactor;
                         }
                     }
