@@ -55,5 +55,20 @@ namespace PriteTec.Tests.TeldaLio
                 Assert.Equal(-sorter.Compare(head, twinChild), sorter.Compare(twinChild, head));
             }
         }
+
+        [Fact]
+        public void RestartedCountdownShowsOnlyTheNewCount()
+        {
+            var timer = new TimerIndicatorViewModel();
+            timer.StartTimer(9);
+            timer.StopTimer();
+            var shown = new List<string>();
+            timer.PropertyChanged += (s, e) => { lock (shown) shown.Add(timer.CountdownTimer); };
+            timer.StartTimer(5);
+            Thread.Sleep(1500);
+            timer.StopTimer();
+            lock (shown)
+                Assert.Equal(new[] { "Remaining time [00:00:05]", "Remaining time [00:00:04]" }, shown.Take(2));
+        }
     }
 }

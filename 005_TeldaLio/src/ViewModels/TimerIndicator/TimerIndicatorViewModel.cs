@@ -7,6 +7,7 @@ namespace TeldaLio.ViewModels.TimerIndicator
     public class TimerIndicatorViewModel : SimpleBaseViewModel
     {
         private Timer _timer;
+        private ElapsedEventHandler _tick;
 
         public TimerIndicatorViewModel()
         {
@@ -40,18 +41,20 @@ namespace TeldaLio.ViewModels.TimerIndicator
             return $"Remaining time [00:00:{str}]";
         }
         /// <summary>
-        /// Each call adds another Elapsed handler on the same timer, so repeated starts count down
-        /// once per handler each second.
+        /// Each call replaces the previous countdown's Elapsed handler, so only the newest
+        /// countdown is shown.
         /// </summary>
         public void StartTimer(int i)
         {
             CountdownTimer = SecondToDisplayStr(i);
             _timer.Interval = 1000;
-            _timer.Elapsed+= (object s, ElapsedEventArgs e) =>
+            _timer.Elapsed -= _tick;
+            _tick = (object s, ElapsedEventArgs e) =>
             {
                 var ind = --i;
                 CountdownTimer = SecondToDisplayStr(ind);
             };
+            _timer.Elapsed+= _tick;
             _timer.Start();
         }
 
