@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows.Controls;
 using TeldaLio.Properties;
 
@@ -12,13 +13,15 @@ namespace TeldaLio.Views.Devices
 
         /// <summary>
         /// The chosen sort column and direction are saved to settings. A column without a sort
-        /// path, or a null direction, leaves the stored value unchanged.
+        /// path leaves the stored column unchanged. This runs before the custom sort flips the
+        /// column's direction, so it stores the direction before the click (none counts as
+        /// descending, as in the flip); the restore on load flips it the same way.
         /// </summary>
         private void DevicesGrid_Sorting(object sender, DataGridSortingEventArgs e)
         {
             if (e.Column.SortMemberPath != null)
                 Settings.Default.DeviceListSortingColumn = e.Column.SortMemberPath;
-            if (e.Column.SortDirection != null) Settings.Default.DeviceListSortingDirection = (int) e.Column.SortDirection;
+            Settings.Default.DeviceListSortingDirection = (int) (e.Column.SortDirection ?? ListSortDirection.Descending);
         }
 
         public CommonDevicesView()
