@@ -83,7 +83,8 @@ namespace TeldaLio.Utilites.AttachedProperties
 
             var sorter = new CustomDeviceSorter(direction, e.Column);
             // Setting SortDirection updates the header arrow, and the next click reads it to
-            // decide the direction.
+            // decide the direction. Other columns lose theirs, as the view is sorted by one only.
+            foreach (var column in dataGrid.Columns) column.SortDirection = null;
             e.Column.SortDirection = direction;
 
             // Assigning CustomSort re-sorts the view immediately.
@@ -126,6 +127,7 @@ namespace TeldaLio.Utilites.AttachedProperties
                 ListSortDirection.Ascending : ListSortDirection.Descending;
 
             var sorter = new StringByLengthSorter(direction, e.Column);
+            foreach (var column in dataGrid.Columns) column.SortDirection = null;
             e.Column.SortDirection = direction;
 
             listColView.CustomSort = sorter;
