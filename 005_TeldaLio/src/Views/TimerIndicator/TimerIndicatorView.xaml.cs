@@ -104,9 +104,9 @@ namespace TeldaLio.Views.TimerIndicator
             if(TimerDirection == TimerDirection.CountUp)
                 SecondsValue += SecondsInterval;
             else{
-                SecondsValue -= SecondsInterval;
-                // The stop happens only on an exact hit of zero. If the start value is not a
-                // multiple of the interval, the count passes zero and keeps going negative.
+                // The count stops at zero even if the start value is not a multiple of the
+                // interval.
+                SecondsValue = Math.Max(SecondsValue - SecondsInterval, 0);
                 if (SecondsValue == 0)
                     _timer.Stop();
             }
