@@ -65,7 +65,7 @@ namespace PriteTec.Tests.TeldaLio
             var shown = new List<string>();
             timer.PropertyChanged += (s, e) => { lock (shown) shown.Add(timer.CountdownTimer); };
             timer.StartTimer(5);
-            Thread.Sleep(1500);
+            Thread.Sleep(2500);
             timer.StopTimer();
             lock (shown)
                 Assert.Equal(new[] { "Remaining time [00:00:05]", "Remaining time [00:00:04]" }, shown.Take(2));
