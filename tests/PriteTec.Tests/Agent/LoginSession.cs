@@ -42,10 +42,13 @@ namespace PriteTec.Tests.Agent
             Terminal = readlink.StandardOutput.ReadToEnd().Trim().Substring("/dev/".Length);
             readlink.WaitForExit();
 
-            // The test's terminal from a client address, a client known by name only (pts/250)
-            // and a console login (pts/251), written as glibc's utmp records: 384 bytes on x86_64 (32-bit
-            // ut_session at 336, ut_tv at 340), 400 on 64-bit Arm (64-bit ut_session at 336, ut_tv at 344).
-            var logins = new[] { Tuple.Create(Terminal, "127.0.0.2"), Tuple.Create("pts/250", "thinclient"), Tuple.Create("pts/251", "") };
+            // A console login of 29 February 2024 (pts/252), whose login time `who` shows without
+            // its year, so outside leap years it reads as missing; the test's terminal from a client
+            // address, a client known by name only (pts/250) and a console login (pts/251), written as
+            // glibc's utmp records: 384 bytes on x86_64 (32-bit ut_session at 336, ut_tv at 340), 400 on
+            // 64-bit Arm (64-bit ut_session at 336, ut_tv at 344).
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var logins = new[] { Tuple.Create("pts/252", "", 1709208000L), Tuple.Create(Terminal, "127.0.0.2", now), Tuple.Create("pts/250", "thinclient", now), Tuple.Create("pts/251", "", now) };
             bool arm64 = RuntimeInformation.ProcessArchitecture == Architecture.Arm64;
             using (var writer = new BinaryWriter(File.Create(Utmp)))
             {
@@ -58,8 +61,7 @@ namespace PriteTec.Tests.Agent
                     Encoding.ASCII.GetBytes(login.Item1.Substring(login.Item1.Length - 4)).CopyTo(record, 40);
                     Encoding.ASCII.GetBytes("root").CopyTo(record, 44);
                     Encoding.ASCII.GetBytes(login.Item2).CopyTo(record, 76);
-                    long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                    (arm64 ? BitConverter.GetBytes(now) : BitConverter.GetBytes((int)now)).CopyTo(record, arm64 ? 344 : 340);
+                    (arm64 ? BitConverter.GetBytes(login.Item3) : BitConverter.GetBytes((int)login.Item3)).CopyTo(record, arm64 ? 344 : 340);
                     writer.Write(record);
                 }
             }
