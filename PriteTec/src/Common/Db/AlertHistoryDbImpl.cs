@@ -5,7 +5,6 @@ using NLog;
 using LiteDB;
 using PriteTec.Common;
 using PriteTec.Common.Db.Records;
-using static PriteTec.Common.Db.AbsDbImpl;
 
 namespace PriteTec.Common.Db
 {
@@ -110,8 +109,7 @@ namespace PriteTec.Common.Db
 
         private ILiteCollection<AlertRecord> GetCollection(LiteDatabase db)
         {
-            ILiteCollection<AlertRecord> col = db.GetCollection<AlertRecord>(dbTableName);
-            return col;
+            return db.GetCollection<AlertRecord>(dbTableName);
         }
 
         private bool Insert(AlertRecord record)

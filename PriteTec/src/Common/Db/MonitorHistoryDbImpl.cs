@@ -4,7 +4,6 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static PriteTec.Common.Db.AbsDbImpl;
 
 namespace PriteTec.Common.Db
 {

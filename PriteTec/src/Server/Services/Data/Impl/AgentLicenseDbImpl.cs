@@ -123,7 +123,7 @@ namespace PriteTec.Server.Services.Data.Impl
             using (var db = new LiteDatabase(dbName))
             {
                 ILiteCollection<AgentLicenseRecord> col = GetCollection(db);
-                int result = (int)GetCollection(db).Insert(record);
+                int result = (int)col.Insert(record);
                 // The index on VSpaceServerId backs the lookups by id. It is ensured after every
                 // insert.
                 col.EnsureIndex(x => x.VSpaceServerId);
