@@ -44,13 +44,12 @@ namespace PriteTec.Agent.Logic.Service
         /// <returns></returns>
         private EventManifest GetEventManifest(EventType eventType)
         {
-            var manifest = new EventManifest()
+            return new EventManifest()
             {
                 EventTimeStamp = DateTimeConverter.GetCurrentUnixTime(),
                 EventType = eventType,
                 Version = GetVersion()
             };
-            return manifest;
         }
         /// <summary>
         /// 알림 이벤트 정보 찾기
@@ -88,15 +87,15 @@ namespace PriteTec.Agent.Logic.Service
             {
                 // Limits are inclusive: a value equal to its limit is already an alert. An
                 // exception partway through leaves the later fields at OK.
-                if (usageSummary.CpuUsage >= (decimal)record.CpuUsage)
+                if (usageSummary.CpuUsage >= record.CpuUsage)
                 {
                     usageState.CpuUsage = Model.UsageStateValue.ALERT;
                 }
-                if (usageSummary.MemoryUsage >= (decimal)record.MemoryUsage)
+                if (usageSummary.MemoryUsage >= record.MemoryUsage)
                 {
                     usageState.MemoryUsage = Model.UsageStateValue.ALERT;
                 }
-                if (usageSummary.DiskUsage >= (decimal)record.DiskUsage)
+                if (usageSummary.DiskUsage >= record.DiskUsage)
                 {
                     usageState.DiskUsage = Model.UsageStateValue.ALERT;
                 }
@@ -124,9 +123,8 @@ namespace PriteTec.Agent.Logic.Service
             // Fills the shared header fields first, then each resource snapshot.
             var item = new MonitorEvent();
 
-            String vSpaceServerId = AgentConfigManager.GetInstance()
+            item.VSpaceServerId = AgentConfigManager.GetInstance()
                     .GetvSpaceServerId();
-            item.VSpaceServerId = vSpaceServerId;
 
             item.UpTime = (long)DateTimeConverter.GetUptime()
                     .TotalMilliseconds;
