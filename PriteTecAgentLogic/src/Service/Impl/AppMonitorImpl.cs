@@ -120,10 +120,10 @@ namespace PriteTec.Agent.Logic.Service.Impl
                 // three-item tuple in that order.
                 if (processModule != null && !string.IsNullOrEmpty(processModule.FileName))
                 {
-                    var tultple = FileVersionInfo.GetAppNameAndVersion(processModule.FileName);
-                    ret.AppName = tultple.Item1;
-                    ret.AppCompanyName = tultple.Item2;
-                    ret.AppVersion = tultple.Item3;
+                    var versionInfo = FileVersionInfo.GetAppNameAndVersion(processModule.FileName);
+                    ret.AppName = versionInfo.Item1;
+                    ret.AppCompanyName = versionInfo.Item2;
+                    ret.AppVersion = versionInfo.Item3;
                 }
                 // process id
                 ret.ProcessId = id;
