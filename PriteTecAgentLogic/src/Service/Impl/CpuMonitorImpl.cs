@@ -97,8 +97,8 @@ namespace PriteTec.Agent.Logic.Service.Impl
             {
                 int used_count = 0;
                 decimal sum = 0.00M;
-                using ManagementObjectSearcher objects = new ManagementObjectSearcher("select * from Win32_PerfFormattedData_PerfOS_Processor");
-                using ManagementObjectCollection collection = objects.Get();
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_PerfFormattedData_PerfOS_Processor");
+                using ManagementObjectCollection collection = searcher.Get();
 
                 foreach (ManagementObject mo in collection)
                 {
