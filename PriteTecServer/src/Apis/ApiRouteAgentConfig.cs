@@ -41,7 +41,7 @@ namespace PriteTec.Server.Apis
                 AgentConfigRecord record = DataServiceFactory.CreateAgentConfigDataService().Get(sid);
                 if (record == null)
                 {
-                    AgentConfigRecord scRecord = new AgentConfigRecord()
+                    AgentConfigRecord defaultRecord = new AgentConfigRecord()
                     {
                         VSpaceServerId = sid,
                         CpuUsage = 75, MemoryUsage = 75, DiskUsage = 75, SessionCount = 30,
@@ -50,10 +50,10 @@ namespace PriteTec.Server.Apis
                         ReportInterval = 1000 * 60 * 5,
                         TimeStamp = DateTimeConverter.GetCurrentUnixTime() - 1000*60
                     };
-                    DataServiceFactory.CreateAgentConfigDataService().Add(scRecord);
+                    DataServiceFactory.CreateAgentConfigDataService().Add(defaultRecord);
 
 
-                    responseJson = ApiResponseModel.GetJsonResponse(ApiResponseCode.SUCCESS, scRecord);
+                    responseJson = ApiResponseModel.GetJsonResponse(ApiResponseCode.SUCCESS, defaultRecord);
                     httpResponse.SendResponse(responseJson);
                     return context; 
                 }
