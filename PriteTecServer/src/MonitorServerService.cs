@@ -42,9 +42,9 @@ namespace PriteTec.Server
             {
                 // Stop runs on its own thread because the service controller handles a stop
                 // request only after OnStart has returned, so OnStart must not wait for it.
-                Thread monitoringThread = new Thread(
+                Thread closeServiceThread = new Thread(
                     new ParameterizedThreadStart(CloseService));
-                monitoringThread.Start(this.ServiceName);
+                closeServiceThread.Start(this.ServiceName);
             }
         }
 
@@ -129,10 +129,10 @@ namespace PriteTec.Server
                 service.Stop();
                 service.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
             }
-            catch (Exception monitorException)
+            catch (Exception ex)
             {
                 // Only the stack trace is logged, not the exception message.
-                NcLogger.Error(logger, monitorException.StackTrace);
+                NcLogger.Error(logger, ex.StackTrace);
             }
         }
     }
