@@ -53,14 +53,12 @@ namespace PriteTec.Server.Services {
         /// Every portal call carries the token in the x-garrovia-access-token header.
         /// </summary>
         static RestRequest CreatePostRequest(string accessToken, string resUrl) {
-            var request = new RestRequest {
+            return new RestRequest {
                 Headers = { { "x-garrovia-access-token", accessToken } },
                 Resource = resUrl,
                 HttpMethod = Grapevine.Shared.HttpMethod.POST,
                 ContentType = ContentType.JSON
             };
-
-            return request;
         }
 
         /// <summary>
@@ -68,8 +66,7 @@ namespace PriteTec.Server.Services {
         /// upload path uses this string.
         /// </summary>
         public static string GetHttpClientForBatchUrl() {
-            var url = "https://" + GetPortalDomainName() + "/resmon/api/monitor/v1/hm/monitorMessage/batch";
-            return url;
+            return "https://" + GetPortalDomainName() + "/resmon/api/monitor/v1/hm/monitorMessage/batch";
         }
 
         /// <summary>
