@@ -8,7 +8,7 @@ using static TeldaLio.Utilites.Enums;
 namespace PriteTec.Tests.TeldaLio
 {
     /// <summary>
-    /// The device menu's items open their pages, and a page shown marks its menu item (J31); this
+    /// The device menu's items open their pages, and a page shown marks its menu item; this
     /// logic loads without WPF, so it runs under Mono.
     /// </summary>
     public class DeviceMenuNavigationTests
