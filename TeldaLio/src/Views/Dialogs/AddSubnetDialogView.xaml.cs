@@ -78,15 +78,15 @@ namespace TeldaLio.Views.Dialogs
             {
                 var ipAddress = new IPAddress(this.FirstIpAddressInput.GetByteArray());
                 var lastIP = ipAddress.GetLastHostAddress(((AddSubnetDialogViewModel)this.DataContext).NetMaskSelected.Key);
-                var lastIpBadges = lastIP.GetAddressBytes();
-                var secondIpBadges = this.SecondIpAddressInput.GetByteArray();
+                var lastIpBytes = lastIP.GetAddressBytes();
+                var secondIpBytes = this.SecondIpAddressInput.GetByteArray();
                 // A non-zero last octet the user already typed is kept. A last octet of 255
                 // becomes 254, so the range never ends on .255.
-                if (secondIpBadges[3] != 0)
-                    lastIpBadges[3] = secondIpBadges[3];
-                if (lastIpBadges[3] == 255)
-                    lastIpBadges[3]--;
-                var convertedIP = new IPAddress(lastIpBadges);
+                if (secondIpBytes[3] != 0)
+                    lastIpBytes[3] = secondIpBytes[3];
+                if (lastIpBytes[3] == 255)
+                    lastIpBytes[3]--;
+                var convertedIP = new IPAddress(lastIpBytes);
 
                 // Stored in the same byte order as read in the constructor.
                 this.SubnetModel.LastIpAddress = BitConverter.ToUInt32(convertedIP.GetAddressBytes().ToArray(), 0);
