@@ -18,8 +18,7 @@ namespace TeldaLio.Views.Dialogs.BaseDialog
                 Source = new Uri("pack://application:,,,/vSpaceConsole;component/Views/Dialogs/BaseDialog/BaseDialogStyle.xaml", UriKind.Absolute)
             };
             Resources.MergedDictionaries.Add(applicationStyles);
-            var dialogStyle = Resources["BaseDialogStyle"] as Style;          
-            Style = dialogStyle;
+            Style = Resources["BaseDialogStyle"] as Style;
             base.OnInitialized(e);
         }
 
