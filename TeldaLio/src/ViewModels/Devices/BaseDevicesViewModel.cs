@@ -183,13 +183,13 @@ namespace TeldaLio.ViewModels.Devices
             {
                 var cfg = new DeviceConfigurationRx();
                 result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                return (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
+                return result == OperationResult.SUCCESS ? new ProfileWrapper(device, cfg) : null;
             }
             else
             {
                 var cfg = new DeviceConfiguration();
                 result = App.Core.DeviceConfigurationGet(device.SerialNo, cfg);
-                return (uint)result == 0 ? new ProfileWrapper(device, cfg) : null;
+                return result == OperationResult.SUCCESS ? new ProfileWrapper(device, cfg) : null;
             }
         }
 
