@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using TeldaLio.Models;
 using TeldaLio.Utilites.CustomEventArgs;
+using vSpaceConsoleCore;
 
 namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 {
@@ -52,7 +53,7 @@ namespace TeldaLio.ViewModels.Devices.Profile.Rx300
 
             // A device with this id gets no Audio tab. About then moves to key 5, so no gap is
             // left in the keys.
-            if (profileWrapper.DeviceId != 0x2bc)
+            if (profileWrapper.DeviceId != (uint)DevicesModels.LEAF400)
             {
                 var profileAudioViewModel = new Rx300ProfileAudioViewModel(profileWrapper);
                 TabsDictionary[5] = profileAudioViewModel;

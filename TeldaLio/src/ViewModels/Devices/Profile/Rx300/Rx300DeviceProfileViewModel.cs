@@ -1,5 +1,6 @@
 using TeldaLio.Models;
 using TeldaLio.Utilites.CustomEventArgs;
+using vSpaceConsoleCore;
 using System.Text.RegularExpressions;
 
 namespace TeldaLio.ViewModels.Devices.Profile.Rx300
@@ -45,7 +46,7 @@ namespace TeldaLio.ViewModels.Devices.Profile.Rx300
             TabsDictionary[4] = profileDisplayViewModel;
 
             // A device with this id gets no Audio tab, so the keys end at 4.
-            if (profileWrapper.DeviceId != 0x2bc)
+            if (profileWrapper.DeviceId != (uint)DevicesModels.LEAF400)
             {
                 var profileAudioViewModel = new Rx300ProfileAudioViewModel(profileWrapper);
                 TabsDictionary[5] = profileAudioViewModel;
