@@ -95,16 +95,16 @@ namespace TeldaLio.ViewModels.Devices
             App.Core.DeviceSearchRanges(App.DeviceSearchRanges, false);
             foreach (Tuple<uint, DeviceSearchRange> subnet in App.DeviceSearchRanges)
             {
-                var deviceModel = new SubnetWrapper(subnet.Item1, subnet.Item2);
-                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.Subnet, deviceModel);
+                var subnetModel = new SubnetWrapper(subnet.Item1, subnet.Item2);
+                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.Subnet, subnetModel);
             }
 
             var groups = new List<Tuple<uint, string>>();
             App.Core.DeviceGroups(groups);
             foreach (Tuple<uint, string> group in groups)
             {
-                var deviceModel = new DeviceGroupModel(group.Item1, group.Item2);
-                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.DevicesGroup, deviceModel);
+                var groupModel = new DeviceGroupModel(group.Item1, group.Item2);
+                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.DevicesGroup, groupModel);
             }
 
             var profiles = new List<Tuple<uint,uint,string>>();
@@ -114,8 +114,8 @@ namespace TeldaLio.ViewModels.Devices
             App.AvailableProfileModels.Clear();
             foreach (Tuple<uint, uint, string> profile in profiles)
             {
-                var deviceModel = new ProfileWrapper(profile.Item1, profile.Item2, profile.Item3);
-                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.Profile, deviceModel);
+                var profileModel = new ProfileWrapper(profile.Item1, profile.Item2, profile.Item3);
+                LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.Profile, profileModel);
 
                 App.AvailableProfileModels.Add(profile.Item2);
             }

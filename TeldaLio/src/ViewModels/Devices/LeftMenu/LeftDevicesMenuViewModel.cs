@@ -589,11 +589,11 @@ namespace TeldaLio.ViewModels.Devices.LeftMenu
                         //remove all white spaces at the end and beginning
                         var trimedName = Name.TrimStart(new Char[] { }).TrimEnd(new Char[] { });
 
-                        List<System.Tuple<UInt32, string>> devicelist = new List<Tuple<uint, string>>();
+                        List<System.Tuple<UInt32, string>> groupList = new List<Tuple<uint, string>>();
 
-                        App.Core.DeviceGroups(devicelist);
+                        App.Core.DeviceGroups(groupList);
 
-                        foreach (System.Tuple<UInt32, string> item in devicelist)
+                        foreach (System.Tuple<UInt32, string> item in groupList)
                         {
                             // The duplicate check is an exact, case-sensitive match against the
                             // group names the core returns.
