@@ -27,9 +27,8 @@ namespace TeldaLio.ViewModels.Devices
             uint previosNetmask = _subnetWrapper.Netmask;
 
             AddSubnetDialogView dialog = new AddSubnetDialogView(_subnetWrapper);
-            var result = dialog.ShowDialog();
 
-            if (result == true)
+            if (dialog.ShowDialog() == true)
             {
                 // The rescan flag is set only when the range grew: first address lower or last
                 // address higher. A range that only shrank is not rescanned.

@@ -19,9 +19,8 @@ namespace TeldaLio.ViewModels.Devices.Profile
         protected void SaveAsProfile()
         {
             var dialog = new AddEditDialogView(20, "Save As Profile", string.Empty, string.Empty, "Enter Profile Name", "Save", "Cancel", null, null, null);
-            var result = dialog.ShowDialog();
 
-            if (result == true)
+            if (dialog.ShowDialog() == true)
             {
                 // If no profile comes back, the page stays as it is. Otherwise the page moves to
                 // the new profile.
