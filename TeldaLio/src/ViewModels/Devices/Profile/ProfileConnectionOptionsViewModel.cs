@@ -165,15 +165,11 @@ namespace TeldaLio.ViewModels.Devices.Profile
             SelectedGroup = profileWrapper.AutoConnectGroupName;
             _oldSelectedGroupName = SelectedGroup;
 
-            bool boolValue;
-            _oldIsAutoDiscoveredConnection = boolValue = profileWrapper.IsAutoDiscoveredConnection;
-            IsAutoDiscoveredConnection = boolValue;
+            _oldIsAutoDiscoveredConnection = IsAutoDiscoveredConnection = profileWrapper.IsAutoDiscoveredConnection;
 
-            _oldIsIpAddressOrHostname = boolValue = profileWrapper.IsIpAddressOrHostname;
-            IsIpAddressOrHostname = boolValue;
+            _oldIsIpAddressOrHostname = IsIpAddressOrHostname = profileWrapper.IsIpAddressOrHostname;
 
-            _oldIsServerGroupList = boolValue = profileWrapper.IsServerGroupList;
-            IsServerGroupList = boolValue;
+            _oldIsServerGroupList = IsServerGroupList = profileWrapper.IsServerGroupList;
         }
         #endregion
     }
