@@ -5,6 +5,7 @@ using System.Windows;
 using vSpaceConsoleCore;
 using System.Windows.Threading;
 using TeldaLio.ViewModels.Common;
+using static TeldaLio.Utilites.Enums;
 
 namespace TeldaLio.ViewModels.Servers
 {
@@ -85,10 +86,10 @@ namespace TeldaLio.ViewModels.Servers
 
             // These are compared with (int)ServerMenuId values set through SetSelectedMenu, so
             // they must stay in step with that enum.
-            DashboardMenuId = 1;
-            SessionMenuId = 2;
-            FeaturesMenuId = 3;
-            SettingsMenuId = 4;
+            DashboardMenuId = (int)ServerMenuId.Dashboard;
+            SessionMenuId = (int)ServerMenuId.Sessions;
+            FeaturesMenuId = (int)ServerMenuId.Extentions;
+            SettingsMenuId = (int)ServerMenuId.Settings;
 
             _timer = new DispatcherTimer();
             _timer.Tick += _timer_Tick;
