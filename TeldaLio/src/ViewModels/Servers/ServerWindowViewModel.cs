@@ -70,7 +70,7 @@ namespace TeldaLio.ViewModels.Servers
                 if(_childViewModel is IDisposable)
                     ((IDisposable)_childViewModel).Dispose();
 
-                ((IDisposable)LeftServerMenuViewModel).Dispose();
+                LeftServerMenuViewModel.Dispose();
             }
 
             base.Dispose(true);
