@@ -40,9 +40,9 @@ namespace TeldaLio.ViewModels.Servers
         {
             get
             {
-                int params_to_update = 0;
-                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, ref params_to_update);
-                return params_to_update == 0 ? false : true;
+                int remotingEnabled = 0;
+                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, ref remotingEnabled);
+                return remotingEnabled == 0 ? false : true;
             }
             set
             {
