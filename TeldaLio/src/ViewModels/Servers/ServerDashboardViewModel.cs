@@ -112,7 +112,7 @@ namespace TeldaLio.ViewModels.Servers
         /// A zero total yields 0 rather than dividing by zero. The result is truncated, e.g. 3000
         /// used of 8192 gives 36.
         /// </summary>
-        public int MemoryUsedPercent { get { return (_info.memory_total_ == 0) ? 0 : (int)(((double)_info.memory_used_ / (double)_info.memory_total_) * 100); } }
+        public int MemoryUsedPercent { get { return (_info.memory_total_ == 0) ? 0 : (int)(((double)_info.memory_used_ / _info.memory_total_) * 100); } }
 
         public string ServerUptime { get { return Utils.UptimeToString((int)_info.system_up_time_); } }
 
