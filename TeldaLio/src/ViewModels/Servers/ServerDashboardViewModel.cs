@@ -161,7 +161,7 @@ namespace TeldaLio.ViewModels.Servers
                             string image = "";
                             // If the key is missing, TryGetValue sets image to null, overwriting
                             // the "".
-                            var temp = ExtensionItemViewModel.FeatureDescriptionData.TryGetValue(premFeature.id_ + "_IMAGE", out image);
+                            ExtensionItemViewModel.FeatureDescriptionData.TryGetValue(premFeature.id_ + "_IMAGE", out image);
                             collection.Add(new Tuple<string, string, bool>(image, premFeature.name_, false));
                             // VCAST adds two extra rows with the same image, so one VCAST feature
                             // counts as 3.
