@@ -190,8 +190,7 @@ namespace TeldaLio.ViewModels.Common
                 partOfIntervalInTheTernarySystem * partOfIntervalInTheTernarySystem;
 
             // With x running 0..3, this is 1 - x^4/81: x=1.5 gives 0.9375, x=3 gives 0.
-            double result = (100 - partOfIntervalRaisedInFourthPower/0.81)/100;
-            return result;
+            return (100 - partOfIntervalRaisedInFourthPower/0.81)/100;
         }
         private void UpdateOpacityAndVisibilityByInterval()
         {
