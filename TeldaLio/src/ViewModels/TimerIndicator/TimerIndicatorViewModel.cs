@@ -34,9 +34,9 @@ namespace TeldaLio.ViewModels.TimerIndicator
         /// Clamps negatives to zero and pads to two digits; 7 gives "Remaining time [00:00:07]".
         /// Values over 59 are shown unsplit, e.g. "00:00:75".
         /// </summary>
-        private String SecondToDisplayStr(int i)
+        private String SecondToDisplayStr(int seconds)
         {
-            var val = i > 0 ? i : 0;
+            var val = seconds > 0 ? seconds : 0;
             var str = val > 9 ? val.ToString() : $"0{val}";
             return $"Remaining time [00:00:{str}]";
         }
@@ -44,14 +44,14 @@ namespace TeldaLio.ViewModels.TimerIndicator
         /// Each call replaces the previous countdown's Elapsed handler, so only the newest
         /// countdown is shown.
         /// </summary>
-        public void StartTimer(int i)
+        public void StartTimer(int seconds)
         {
-            CountdownTimer = SecondToDisplayStr(i);
+            CountdownTimer = SecondToDisplayStr(seconds);
             _timer.Interval = 1000;
             _timer.Elapsed -= _tick;
             _tick = (object s, ElapsedEventArgs e) =>
             {
-                var ind = --i;
+                var ind = --seconds;
                 CountdownTimer = SecondToDisplayStr(ind);
             };
             _timer.Elapsed+= _tick;
