@@ -51,8 +51,7 @@ namespace TeldaLio.ViewModels.TimerIndicator
             _timer.Elapsed -= _tick;
             _tick = (object s, ElapsedEventArgs e) =>
             {
-                var ind = --seconds;
-                CountdownTimer = SecondToDisplayStr(ind);
+                CountdownTimer = SecondToDisplayStr(--seconds);
             };
             _timer.Elapsed+= _tick;
             _timer.Start();
