@@ -76,7 +76,7 @@ namespace TeldaLio.ViewModels.Servers
         {
             // Guard passed to NavigateTo: it rejects null info, and for an offline server it shows
             // a warning and rejects.
-            Func<object, bool> customFunc = (Info) =>
+            Func<object, bool> navigationCondition = (Info) =>
             {
                 if (Info == null) return false;
                 if (!((ServerInformation)Info).on_line_)
@@ -90,7 +90,7 @@ namespace TeldaLio.ViewModels.Servers
             ServerInformation serverInfo = ((ServerViewModel)Sender).Info;
             // Opens the server shell first, then the dashboard inside the shell's own navigator.
             // The null check covers NavigateTo returning no history entry.
-            var lastHistoryObject = Navigator.ParentNavigator.NavigateTo(NavigationFactory.PageType.Server, customFunc, serverInfo, false, new object[] { serverInfo });
+            var lastHistoryObject = Navigator.ParentNavigator.NavigateTo(NavigationFactory.PageType.Server, navigationCondition, serverInfo, false, new object[] { serverInfo });
             if (lastHistoryObject != null)
             {
                 lastHistoryObject.Navigator.NavigateTo(NavigationFactory.PageType.ServerDashboard, null, false, new object[] { serverInfo });
