@@ -40,9 +40,9 @@ namespace TeldaLio.ViewModels.Servers
         {
             get
             {
-                int params_to_update = 0;
-                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, ref params_to_update);
-                return params_to_update == 0 ? false : true;
+                int remotingEnabled = 0;
+                App.Core.ServerParameterGet(_info.id_, ServerParameterId.ServerRemotingEnabled, 0, ref remotingEnabled);
+                return remotingEnabled == 0 ? false : true;
             }
             set
             {
@@ -112,7 +112,7 @@ namespace TeldaLio.ViewModels.Servers
         /// A zero total yields 0 rather than dividing by zero. The result is truncated, e.g. 3000
         /// used of 8192 gives 36.
         /// </summary>
-        public int MemoryUsedPercent { get { return (_info.memory_total_ == 0) ? 0 : (int)(((double)_info.memory_used_ / (double)_info.memory_total_) * 100); } }
+        public int MemoryUsedPercent { get { return (_info.memory_total_ == 0) ? 0 : (int)(((double)_info.memory_used_ / _info.memory_total_) * 100); } }
 
         public string ServerUptime { get { return Utils.UptimeToString((int)_info.system_up_time_); } }
 
@@ -161,7 +161,7 @@ namespace TeldaLio.ViewModels.Servers
                             string image = "";
                             // If the key is missing, TryGetValue sets image to null, overwriting
                             // the "".
-                            var temp = ExtensionItemViewModel.FeatureDescriptionData.TryGetValue(premFeature.id_ + "_IMAGE", out image);
+                            ExtensionItemViewModel.FeatureDescriptionData.TryGetValue(premFeature.id_ + "_IMAGE", out image);
                             collection.Add(new Tuple<string, string, bool>(image, premFeature.name_, false));
                             // VCAST adds two extra rows with the same image, so one VCAST feature
                             // counts as 3.
