@@ -21,14 +21,14 @@ namespace TeldaLio
         {
             List<uint> MaskList = new List<uint>();
 
-            uint ConverterWithOneIpMask = 0xFFFFFFFE;
+            uint Mask = 0xFFFFFFFE;
 
-            MaskList.Add(ConverterWithOneIpMask);
+            MaskList.Add(Mask);
 
             for(int i = 0; i < 32; i++)
             {
-                ConverterWithOneIpMask <<= 1;
-                MaskList.Add(ConverterWithOneIpMask);
+                Mask <<= 1;
+                MaskList.Add(Mask);
             }
 
             return MaskList;
@@ -38,18 +38,18 @@ namespace TeldaLio
         {
             byte[] ValueBytes = BitConverter.GetBytes(mask);
 
-            int OnesInByte = 0;
+            int ZeroBitCount = 0;
             for (int i = 0; i < 4; i++)
             {
                 BitArray arr = new BitArray(new byte[] { ValueBytes[i] });
                 foreach (bool val in arr)
                 {
                     if (!val)
-                        OnesInByte++;
+                        ZeroBitCount++;
                 }
             }
 
-            return ("/" + (32 - OnesInByte) + " " + String.Join<byte>(".", BitConverter.GetBytes(mask).Reverse()));
+            return ("/" + (32 - ZeroBitCount) + " " + String.Join<byte>(".", BitConverter.GetBytes(mask).Reverse()));
         }
 
         public static String UintToDisplayStr(uint ip)
