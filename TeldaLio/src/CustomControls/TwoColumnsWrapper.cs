@@ -57,7 +57,7 @@ namespace TeldaLio.CustomControls
 
             double maxWidth = 0;
 
-            bool nextSlotIsFirstColumn = false;
+            bool nextSlotIsSecondColumn = false;
 
             foreach (UIElement child in Children)
             {
@@ -68,7 +68,7 @@ namespace TeldaLio.CustomControls
                 {
                     // Children alternate: first, third and so on go left, second, fourth and so on
                     // go right.
-                    if (!nextSlotIsFirstColumn)
+                    if (!nextSlotIsSecondColumn)
                     {
                         height1 += child.DesiredSize.Height;
                     }
@@ -76,7 +76,7 @@ namespace TeldaLio.CustomControls
                     {
                         height2 += child.DesiredSize.Height;
                     }
-                    nextSlotIsFirstColumn = !nextSlotIsFirstColumn;
+                    nextSlotIsSecondColumn = !nextSlotIsSecondColumn;
                 }
                 else
                 {
@@ -106,12 +106,12 @@ namespace TeldaLio.CustomControls
                 double y1 = 0;
                 double y2 = 0;
 
-                bool nextSlotIsFirstColumn = false;
+                bool nextSlotIsSecondColumn = false;
 
                 foreach (UIElement child in Children)
                 {
                     Rect rect;
-                    if (!nextSlotIsFirstColumn)
+                    if (!nextSlotIsSecondColumn)
                     {
                         // Every child is offset one unit down from its running position.
                         rect = new Rect(new Point(0, y1 + 1),
@@ -125,7 +125,7 @@ namespace TeldaLio.CustomControls
                         y2 += child.DesiredSize.Height;
                     }
                     child.Arrange(rect);
-                    nextSlotIsFirstColumn = !nextSlotIsFirstColumn;
+                    nextSlotIsSecondColumn = !nextSlotIsSecondColumn;
                 }
             }
             else
