@@ -214,7 +214,7 @@ namespace TeldaLio.Models
 
             // Starts at the failure marker, so a failed add is caught by the same check after the
             // branch.
-            uint ErrorAddId = uint.MaxValue;
+            uint NewRecordId = uint.MaxValue;
             string OldName;
             // Device ids of 500 and above use the Rx configuration (cfg_rx_). Lower ids use the
             // older DeviceConfiguration (cfg_). The same split picks the config in Save, the
@@ -224,18 +224,18 @@ namespace TeldaLio.Models
                 OldName = cfg_rx_.name_;
                 cfg_rx_.name_ = ProfileName;
 
-                ErrorAddId = App.Core.DeviceProfileAdd(cfg_rx_);
+                NewRecordId = App.Core.DeviceProfileAdd(cfg_rx_);
             }
             else
             {
                 OldName = cfg_.name_;
                 cfg_.name_ = ProfileName;
 
-                ErrorAddId = App.Core.DeviceProfileAdd(cfg_);
+                NewRecordId = App.Core.DeviceProfileAdd(cfg_);
             }
             // uint.MaxValue is the failure marker from DeviceProfileAdd. On failure the name is
             // put back so the in-memory config still matches the profile it came from.
-            if (ErrorAddId == uint.MaxValue)
+            if (NewRecordId == uint.MaxValue)
             {
                 if (DeviceId >= 500) cfg_rx_.name_ = OldName;
                 else cfg_.name_ = OldName;
@@ -250,7 +250,7 @@ namespace TeldaLio.Models
             App.AvailableProfileModels.Add(DeviceId);
             // The returned wrapper is built from the new record id and reads its settings back
             // from the database. It does not share this object's config instance.
-            ProfileWrapper Ret = new ProfileWrapper(ErrorAddId, DeviceId, ProfileName);
+            ProfileWrapper Ret = new ProfileWrapper(NewRecordId, DeviceId, ProfileName);
             if (App.DevicesMainWindow != null)
             {
                 App.DevicesMainWindow.LeftDevicesMenuViewModel.AddMenuItem(LeftDeviceMenuItemTypeAndUiState.Profile, Ret);
@@ -398,14 +398,14 @@ namespace TeldaLio.Models
             }
             foreach (ServerGroupModel Group in ServerGroups)
             {
-                vSpaceServerGroup NKgroup = new vSpaceServerGroup();
-                NKgroup.group_name_ = Group.GroupName;
-                NKgroup.server_name_list_ = new List<string>();
+                vSpaceServerGroup CfgGroup = new vSpaceServerGroup();
+                CfgGroup.group_name_ = Group.GroupName;
+                CfgGroup.server_name_list_ = new List<string>();
                 foreach (ServerModel Server in Group.Servers)
                 {
-                    NKgroup.server_name_list_.Add(Server.ServerName);
+                    CfgGroup.server_name_list_.Add(Server.ServerName);
                 }
-                cfg_.groups_.Add(NKgroup);
+                cfg_.groups_.Add(CfgGroup);
             }
         }
 
@@ -762,16 +762,16 @@ namespace TeldaLio.Models
             }
             foreach (ServerGroupModel Group in ServerGroups)
             {
-                vSpaceServerGroupRx NKgroup = new vSpaceServerGroupRx();
-                NKgroup.group_name_ = Group.GroupName;
-                NKgroup.servers_ = new List<Tuple<string, string>>();
+                vSpaceServerGroupRx CfgGroup = new vSpaceServerGroupRx();
+                CfgGroup.group_name_ = Group.GroupName;
+                CfgGroup.servers_ = new List<Tuple<string, string>>();
                 foreach (ServerModel Server in Group.Servers)
                 {
                     // Each Rx group entry stores a (name, IP string) pair. The older config stores
                     // names only.
-                    NKgroup.servers_.Add(new Tuple<string, string>(Server.ServerName, Server.IpAdressStr));
+                    CfgGroup.servers_.Add(new Tuple<string, string>(Server.ServerName, Server.IpAdressStr));
                 }
-                cfg_rx_.groups_.Add(NKgroup);
+                cfg_rx_.groups_.Add(CfgGroup);
             }
         }
 
