@@ -489,9 +489,8 @@ namespace TeldaLio.Models
             {
                 OperationResult result = App.Core.DeviceDiscoveredServerListRefresh(DeviceViewModel.SerialNo);
 
-                // A result of 0 counts as success here. This check compares the raw numeric code
-                // rather than a named OperationResult.
-                if ((uint)result != 0)
+                // A result of 0 (SUCCESS) counts as success here.
+                if (result != OperationResult.SUCCESS)
                 {
                     WarningDialogView.ShowWarningDialog("Failed to refresh list of servers visible by device.\nReason: " + Utils.OperationResultCodeToString(result), "");
                     return;
@@ -505,7 +504,7 @@ namespace TeldaLio.Models
                 List<string> output = new List<string>();
                 result = App.Core.DeviceDiscoveredServerList(DeviceViewModel.SerialNo, output);
 
-                if ((uint)result != 0)
+                if (result != OperationResult.SUCCESS)
                 {
                     WarningDialogView.ShowWarningDialog("Failed to get list of servers visible by device.\nReason: " + Utils.OperationResultCodeToString(result), "");
                     return;
