@@ -28,21 +28,21 @@ namespace TeldaLio.Utilites.CustomCollections
         {
             DeviceViewModel DeviceVM;
             bool multyStation = false;
-            uint nIndex = Info.device_id_;
+            uint deviceId = Info.device_id_;
 
             // Ids 430 and 100 are always multi-station; 600 is only when its flag is set.
-            if (((Info.device_id_ == 430u) ||
-                (Info.device_id_ == 100u) ||
-                ((Info.device_id_ == 600u) && (Info.device_multiStation))))
+            if (((Info.device_id_ == (uint)DevicesModels.M300) ||
+                (Info.device_id_ == (uint)DevicesModels.MX100) ||
+                ((Info.device_id_ == (uint)DevicesModels.RX300) && (Info.device_multiStation))))
             {
                 multyStation = true;
             }
 
             // Per-id count of added devices, read by IsExistDeviceIdInDevices.
-            if (_deviceModels.ContainsKey(nIndex))
-                _deviceModels[nIndex]++;
+            if (_deviceModels.ContainsKey(deviceId))
+                _deviceModels[deviceId]++;
             else
-                _deviceModels[nIndex] = 1;
+                _deviceModels[deviceId] = 1;
 
             if (multyStation)
             {
@@ -88,7 +88,7 @@ namespace TeldaLio.Utilites.CustomCollections
                 // Monitor rows: 3, or 2 for id 600.
                 uint countOfMonitors = 3;
 
-                if (Info.device_id_ == 600u)
+                if (Info.device_id_ == (uint)DevicesModels.RX300)
                     countOfMonitors = 2;
 
                 // Rows are numbered from 1; names get a suffix, for example "A-1", "A-2", "A-3".
@@ -154,8 +154,8 @@ namespace TeldaLio.Utilites.CustomCollections
             var deviceInformation = deviceViewModel.Device;
             if (deviceInformation != null)
             {
-                uint nIndex = deviceInformation.device_id_;
-                if (_deviceModels.ContainsKey(nIndex)) _deviceModels[nIndex]--;
+                uint deviceId = deviceInformation.device_id_;
+                if (_deviceModels.ContainsKey(deviceId)) _deviceModels[deviceId]--;
             }
             // Children go first, so no monitor row is left without its head.
             foreach (var item in deviceViewModel.Children)
