@@ -23,13 +23,13 @@ namespace TeldaLio.Navigation
                 // child yet, nothing is recorded.
                 if (childCount == 1)
                 {
-                    DependencyObject v = VisualTreeHelper.GetChild(child, 0);
-                    if (v is FrameworkElement)
+                    DependencyObject element = VisualTreeHelper.GetChild(child, 0);
+                    if (element is FrameworkElement)
                     {
-                        IHistoryObject ctrl = ((FrameworkElement)v).DataContext as IHistoryObject;
-                        if (ctrl != null)
+                        IHistoryObject historyObject = ((FrameworkElement)element).DataContext as IHistoryObject;
+                        if (historyObject != null)
                         {
-                            ctrl.RenderedView = v;
+                            historyObject.RenderedView = element;
                         }
                     }
                 }
