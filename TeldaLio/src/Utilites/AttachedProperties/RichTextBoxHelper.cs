@@ -58,13 +58,13 @@ namespace TeldaLio.Utilites.AttachedProperties
             var doc = richTextBox.Document;
             var range = new TextRange(doc.ContentStart, doc.ContentEnd);
 
-            var xaml = GetDocumentText(richTextBox);
+            var storedText = GetDocumentText(richTextBox);
             var text = range.Text;
 
             // A whole-document range ends with a paragraph break. For example, "abc" comes back as
             // "abc\r\n", and the break is dropped so the stored value stays "abc".
             if (text.EndsWith("\r\n")) text = text.Substring(0, text.Length - 2);
-            if ((xaml ?? string.Empty) != text)
+            if ((storedText ?? string.Empty) != text)
             {
                 SetDocumentText(richTextBox, text);
             }
