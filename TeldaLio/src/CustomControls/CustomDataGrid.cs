@@ -242,9 +242,9 @@ namespace TeldaLio.CustomControls
             {
                 // Reorders columns only when the dialog is confirmed. DataContexts without column
                 // definitions are ignored.
-                var column = new ColumnListManagmentDialogView(((IColumnsDefinitions)DataContext).ColumnHeaders);
+                var dialog = new ColumnListManagmentDialogView(((IColumnsDefinitions)DataContext).ColumnHeaders);
 
-                if (column.ShowDialog() == true)
+                if (dialog.ShowDialog() == true)
                 {
                     this.ReorderColumns();
                 }
@@ -381,20 +381,20 @@ namespace TeldaLio.CustomControls
 
             ListCollectionView lcv = CollectionViewSource.GetDefaultView(ItemsSource) as ListCollectionView;
             // SortDirection was set just above, so the cast never sees null.
-            SortDescription ss = new SortDescription(_statusSortingColumn.SortMemberPath, (ListSortDirection)_statusSortingColumn.SortDirection);
+            SortDescription sortDescription = new SortDescription(_statusSortingColumn.SortMemberPath, (ListSortDirection)_statusSortingColumn.SortDirection);
 
             if (lcv != null)
             {
                 lcv.SortDescriptions.Clear();
                 // The same sort goes to the default view of ItemsSource and to Items, replacing
                 // any earlier sort descriptions.
-                lcv.SortDescriptions.Add(ss);
+                lcv.SortDescriptions.Add(sortDescription);
                 lcv.Refresh();
             }
                 
 
             this.Items?.SortDescriptions.Clear();
-            this.Items?.SortDescriptions.Add(ss);
+            this.Items?.SortDescriptions.Add(sortDescription);
             this.Items?.Refresh();
 
             // The flag brackets OnSorting so the Sorting handler can tell a status sort from a
