@@ -11,12 +11,12 @@ namespace TeldaLio.Styles {
         /// grid can treat last-column resizing differently.
         /// </summary>
         private void ThumbOnMouseEnter(object sender, MouseEventArgs e) {
-            var column = Utils.FindParent<DataGridColumnHeader>((Thumb)sender);
-            var dataGrid = Utils.FindParent<CustomDataGrid>(column);
+            var header = Utils.FindParent<DataGridColumnHeader>((Thumb)sender);
+            var dataGrid = Utils.FindParent<CustomDataGrid>(header);
 
             // DisplayIndex is the on-screen position, so reordered columns are judged by where
             // they appear, not their declaration order.
-            if (column.DisplayIndex == dataGrid.Columns.Count - 1) {
+            if (header.DisplayIndex == dataGrid.Columns.Count - 1) {
                 dataGrid.IsLastColumnResizing = true;
             } else {
                 dataGrid.IsLastColumnResizing = false;
