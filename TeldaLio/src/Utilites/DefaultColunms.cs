@@ -19,7 +19,7 @@ namespace TeldaLio.Utilites
         /// </summary>
         public static Dictionary<string, TableHeaderDescription> S_ServerColumnHeadersDefault = new Dictionary<string, TableHeaderDescription>
         {
-                { "Name",           new TableHeaderDescription{Name = "Name",  IsVisible = true, IsVisibleInManageList = true, CustomColumn = p => {
+                { "Name",           new TableHeaderDescription{Name = "Name",  IsVisible = true, IsVisibleInManageList = true, CustomColumn = width => {
                     // Built on each call, so every grid gets its own column instance.
                     var templateColumn = new System.Windows.Controls.DataGridTemplateColumn();
                     // A template column is sortable only through SortMemberPath.
@@ -27,7 +27,7 @@ namespace TeldaLio.Utilites
                     templateColumn.Header = "Name";
                     // Widths under 0.1 mean Auto. For example, 0 gives Auto and 150 gives 150
                     // pixels.
-                    templateColumn.Width = p < 0.1? DataGridLength.Auto : new DataGridLength(p);
+                    templateColumn.Width = width < 0.1? DataGridLength.Auto : new DataGridLength(width);
                     // Each cell is a ServerNameCellView that takes its data from the row's
                     // DataContext.
                     templateColumn.CellTemplate = new System.Windows.DataTemplate()
@@ -39,7 +39,7 @@ namespace TeldaLio.Utilites
                     templateColumn.CanUserResize = true;
                     return templateColumn;}
                 } },
-                { "Resources",      new TableHeaderDescription{Name = "Resources", IsVisible = true, IsVisibleInManageList = true, Width = 80.0, CustomColumn = new TableHeaderDescription.TemplateColumnDelegate(p => {
+                { "Resources",      new TableHeaderDescription{Name = "Resources", IsVisible = true, IsVisibleInManageList = true, Width = 80.0, CustomColumn = new TableHeaderDescription.TemplateColumnDelegate(width => {
                     // This column has no BindingName; the indicator binds to the row's Status
                     // instead.
                     FrameworkElementFactory isOnlineIndicatorViewFactory = new FrameworkElementFactory(typeof(IsOnlineIndicatorView));
@@ -47,7 +47,7 @@ namespace TeldaLio.Utilites
                     isOnlineIndicatorViewFactory.SetBinding(IsOnlineIndicatorView.IndicatorValueProperty, new System.Windows.Data.Binding("Status"));
                     // It has no SortMemberPath, so this column cannot be sorted by clicking its
                     // header.
-                    return new System.Windows.Controls.DataGridTemplateColumn() { Header = "Resources", Width = p < 0.1 ? DataGridLength.Auto : new DataGridLength(p), CellTemplate = new System.Windows.DataTemplate() { VisualTree = isOnlineIndicatorViewFactory }, CanUserResize = true };
+                    return new System.Windows.Controls.DataGridTemplateColumn() { Header = "Resources", Width = width < 0.1 ? DataGridLength.Auto : new DataGridLength(width), CellTemplate = new System.Windows.DataTemplate() { VisualTree = isOnlineIndicatorViewFactory }, CanUserResize = true };
                 })}},
                 { "IP",             new TableHeaderDescription{Name = "IP",  BindingName = "IP", Width = 200.0, IsVisible = false, IsVisibleInManageList = true}},
                 { "Version",        new TableHeaderDescription{Name = "Version", BindingName = "Version", Width = 200, IsVisible = true, IsVisibleInManageList = true}},
