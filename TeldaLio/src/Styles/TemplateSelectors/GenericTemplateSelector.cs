@@ -49,8 +49,7 @@ namespace TeldaLio.Styles.TemplateSelectors
                 // Binds the prefix used in the markup to the mapping registered above.
                 context.XmlnsDictionary.Add(type.Name.ToLower(), type.Name.ToLower());
 
-                DataTemplate data_template = (DataTemplate)XamlReader.Parse(xamlstring, context);
-                return data_template;
+                return (DataTemplate)XamlReader.Parse(xamlstring, context);
             }
 
             return null;
