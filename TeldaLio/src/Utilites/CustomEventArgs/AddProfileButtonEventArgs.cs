@@ -9,9 +9,9 @@ namespace TeldaLio.Utilites.CustomEventArgs
     /// </summary>
     public class AddProfileButtonEventArgs : EventArgs
     {
-        public AddProfileButtonEventArgs(ProfileWrapper PW)
+        public AddProfileButtonEventArgs(ProfileWrapper profile)
         {
-            Profile = PW;
+            Profile = profile;
         }
 
         public ProfileWrapper Profile { get; private set; }
