@@ -20,7 +20,7 @@ namespace TeldaLio
         /// Registers a property whose metadata default is defaultValue. The default's type must
         /// match T, or registration throws.
         /// </summary>
-        public static DependencyProperty RegistryDependencyProperty<T>(string name, Type ownerType, T defaultValue = default(T))
+        public static DependencyProperty RegisterDependencyProperty<T>(string name, Type ownerType, T defaultValue = default(T))
         {
             return DependencyProperty.Register(
                 name,

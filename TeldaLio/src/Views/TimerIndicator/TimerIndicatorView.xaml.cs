@@ -18,7 +18,7 @@ namespace TeldaLio.Views.TimerIndicator
     }
 
     public static readonly DependencyProperty SecondsIntervalProperty =
-    Utils.RegistryDependencyProperty("SecondsInterval", typeof(TimerIndicatorView), 0);
+    Utils.RegisterDependencyProperty("SecondsInterval", typeof(TimerIndicatorView), 0);
     public int SecondsInterval
     {
       get { return (int)this.GetValue(SecondsIntervalProperty); }
@@ -28,7 +28,7 @@ namespace TeldaLio.Views.TimerIndicator
     
 
     public static readonly DependencyProperty SecondsValueProperty =
-    Utils.RegistryDependencyProperty("SecondsValue", typeof(TimerIndicatorView), 0);
+    Utils.RegisterDependencyProperty("SecondsValue", typeof(TimerIndicatorView), 0);
     public int SecondsValue
     {
       get {
@@ -38,7 +38,7 @@ namespace TeldaLio.Views.TimerIndicator
     }
 
     public static readonly DependencyProperty TimerDirectionProperty =
-    Utils.RegistryDependencyProperty("TimerDirection", typeof(TimerIndicatorView), TimerDirection.CountUp);
+    Utils.RegisterDependencyProperty("TimerDirection", typeof(TimerIndicatorView), TimerDirection.CountUp);
     public TimerDirection TimerDirection
     {
       get { return (TimerDirection)this.GetValue(TimerDirectionProperty); }
@@ -46,7 +46,7 @@ namespace TeldaLio.Views.TimerIndicator
     }
 
     public static readonly DependencyProperty TimerDescriptionProperty =
-    Utils.RegistryDependencyProperty<string>("TimerDescription",typeof(TimerIndicatorView), null);
+    Utils.RegisterDependencyProperty<string>("TimerDescription",typeof(TimerIndicatorView), null);
     public string TimerDescription
     {
         get { return (string)this.GetValue(TimerDescriptionProperty); }
